@@ -1,0 +1,2 @@
+// Stand-in for LitJson: the game only imports the namespace.
+namespace LitJson { }
