@@ -25,7 +25,7 @@ public static class IAPagent
         isInitDone = true;
     }
 
-    public static void StartPurchase(string itemId,string tips,bool isMoneyShort)
+    public static void StartPurchase(string itemId,string tips,bool isMoneyShort = false)
     {
         if(isPurchaseHappening)
             return;

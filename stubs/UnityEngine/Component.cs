@@ -31,7 +31,8 @@ namespace UnityEngine
 		public Collider collider { get { return owner.GetComponent<Collider>(); } }
 		public ParticleSystem particleSystem { get { return owner.GetComponent<ParticleSystem>(); } }
 
-		// engine components (Animation, AudioSource...) advance here once per frame
+		// engine components (Animation, AudioSource...) start playing at their first frame and advance each frame
+		internal virtual void Begin() { }
 		internal virtual void Tick(float dt) { }
 		// engine components copy their own data when instantiated
 		internal virtual void CopyTo(Component target) { }

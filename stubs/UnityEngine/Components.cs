@@ -204,9 +204,10 @@ namespace UnityEngine
 			Destroy(go, clip == null ? 0f : clip.length);
 		}
 
+		internal override void Begin() { if (playOnAwake && clip != null) Play(); }
+
 		internal override void Tick(float dt)
 		{
-			if (!engineStarted) { engineStarted = true; if (playOnAwake && clip != null) Play(); }
 			if (!isPlaying || clip == null) return;
 			time += Time.unscaledDeltaTime * pitch;
 			if (time < clip.length) return;
@@ -277,9 +278,10 @@ namespace UnityEngine
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(states).GetEnumerator(); }
 
+		internal override void Begin() { if (playAutomatically && clip != null) Play(); }
+
 		internal override void Tick(float dt)
 		{
-			if (!engineStarted) { engineStarted = true; if (playAutomatically && clip != null) Play(); }
 			foreach (AnimationState s in states)
 			{
 				if (!s.enabled) continue;

@@ -37,14 +37,13 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			Input.BeginFrame();
+			foreach (Component c in EngineComponents())
+				if (!c.engineStarted) { c.engineStarted = true; c.Begin(); }
 			foreach (MonoBehaviour mb in LiveBehaviours())
 				if (!mb.started && mb.enabled && !mb.destroyed) { mb.started = true; Invoke(mb, "Start", null, false, false); }
 			foreach (MonoBehaviour mb in LiveBehaviours())
 				if (mb.started && mb.enabled && !mb.destroyed) Invoke(mb, "Update", null, false, false);
-			foreach (GameObject go in SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (!(c is MonoBehaviour) && !c.destroyed && (!(c is Behaviour b) || b.enabled)) c.Tick(Time.deltaTime);
+			foreach (Component c in EngineComponents()) c.Tick(Time.deltaTime);
 			RunInvokes();
 			RunCoroutines();
 			foreach (MonoBehaviour mb in LiveBehaviours())
@@ -103,6 +102,16 @@ namespace UnityEngine
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (c is MonoBehaviour mb && mb.awoken) list.Add(mb);
+			return list;
+		}
+
+		static List<Component> EngineComponents()
+		{
+			List<Component> list = new List<Component>();
+			foreach (GameObject go in SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (!(c is MonoBehaviour) && !c.destroyed && (!(c is Behaviour b) || b.enabled)) list.Add(c);
 			return list;
 		}
 

@@ -4,7 +4,6 @@ using LitJson;
 using System;
 
 
-using TalkingDataGA;
 
 public class EventDlgLogic : MonoBehaviour
 {

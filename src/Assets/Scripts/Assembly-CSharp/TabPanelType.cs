@@ -1,0 +1,7 @@
+public enum TabPanelType
+{
+    SignInTab,
+    AddUpPayTab,
+    RechargeRankTab,
+    ZombieRankTab
+}

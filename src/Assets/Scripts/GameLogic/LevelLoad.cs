@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LevelLoad : MonoBehaviour
+{
+	public void LoadAs2D(string sceneName)
+	{
+		Application.LoadLevel(sceneName);
+	}
+}

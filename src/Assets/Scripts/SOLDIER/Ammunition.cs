@@ -1,0 +1,10 @@
+public class Ammunition
+{
+	public enum AmmunitionType
+	{
+		Normal = 0,
+		Grenade,
+		Bazooka,
+		AirStrike
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CameraFollowTarget : MonoBehaviour
+{
+	public Transform target;
+	private Vector3 offset;
+	private bool hasOffset;
+
+	void LateUpdate()
+	{
+		if (target == null)
+			return;
+		if (!hasOffset) {
+			offset = transform.position - target.position;
+			hasOffset = true;
+		}
+		transform.position = target.position + offset;
+	}
+}

@@ -1,0 +1,7 @@
+public class CountAreaDamage
+{
+	public enum DamageType
+	{
+		VehicleKillZone
+	}
+}

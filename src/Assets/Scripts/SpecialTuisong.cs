@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpecialTuisong : MonoBehaviour
+{
+	public void Close()
+	{
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,5 @@
+public enum LevelType
+{
+	Normal = 0,
+	BonusMode
+}

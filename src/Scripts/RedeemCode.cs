@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RedeemCode : MonoBehaviour
+{
+	public void CancelButton()
+	{
+		Destroy(gameObject);
+	}
+}
