@@ -185,6 +185,8 @@ public class InGameButtonsTests : GameTest
 		Engine.Step();
 		Assert.Equal("( 4/5 )", b.ParatrooperNumber.Text);
 		Assert.Contains(AndroidJavaObject.calls, c => c.StartsWith("showPaySDK(MMSDK,paycode,,600,medal1"));
+		Engine.Run(1.1f);
+		Assert.False(IAPagent.IsPurchaseHappening());
 
 		Object.Destroy(root);
 		Engine.Step();
