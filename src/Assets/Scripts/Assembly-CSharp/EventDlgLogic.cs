@@ -165,10 +165,10 @@ public class EventDlgLogic : MonoBehaviour
 
     public void LingQuButton()
     {
-
+        int claimed = PlayerPrefs.GetInt(Loginednum);
         SevenDaysAward();
 
-        if (PlayerPrefs.GetInt(Loginednum) < 7)
+        if (claimed < 7)
         {
 			Debug.Log("七天内登陆");
             LingquButtom.gameObject.SetActive(false);
