@@ -62,7 +62,7 @@ public class SpecialistsLogic : MonoBehaviour
             return;
         if (DogTags.GetDogTags() < prices[index])
         {
-            ShopInventory.setRebuyItem(GetShopItem(selectedItem), this, "BuySelectedMedals");
+            ShopInventory.setRebuyItem(GetShopItem(selectedItem), this, "BuySelectedMedals", null, prices[index]);
             return;
         }
         DogTags.ReduceDogTags(prices[index]);
