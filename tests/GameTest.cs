@@ -9,6 +9,7 @@ public abstract class GameTest
 {
 	protected GameTest()
 	{
+		Assert.False(IAPagent.IsPurchaseHappening(), "the test before this one left a purchase running");
 		Engine.Reset();
 		new GameObject("AndroidToU3DMsg").AddComponent<AndroidToU3DUIMsgCtrl>();
 	}
