@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 public class SpecialistsLogic : MonoBehaviour
 {
@@ -96,12 +95,6 @@ public class SpecialistsLogic : MonoBehaviour
     public void AnimateOut()
     {
         iTween.MoveTo(gameObject, iTween.Hash("position", transform.localPosition + slideOffset, "time", slideTime, "islocal", true));
-        StartCoroutine(DestroyAfterDelay());
-    }
-
-    private IEnumerator DestroyAfterDelay()
-    {
-        yield return new WaitForSeconds(slideTime);
-        Destroy(gameObject);
+        Destroy(gameObject, slideTime);
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 public class ItemShopScript : MonoBehaviour
 {
@@ -9,13 +8,7 @@ public class ItemShopScript : MonoBehaviour
 	public void AnimateOut()
 	{
 		iTween.MoveTo(gameObject, iTween.Hash("position", transform.localPosition + slideOffset, "time", slideTime, "islocal", true));
-		StartCoroutine(DestroyAfterDelay());
-	}
-
-	private IEnumerator DestroyAfterDelay()
-	{
-		yield return new WaitForSeconds(slideTime);
-		Destroy(gameObject);
+		Destroy(gameObject, slideTime);
 	}
 
 	private void CloseButton()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 public class UpgradesSelectionUpdater : MonoBehaviour
 {
@@ -25,13 +24,7 @@ public class UpgradesSelectionUpdater : MonoBehaviour
 			Transform element = transform.GetChild(i);
 			iTween.MoveTo(element.gameObject, iTween.Hash("position", element.localPosition + slideOffset, "time", slideTime, "islocal", true));
 		}
-		StartCoroutine(DestroyAfterDelay());
-	}
-
-	private IEnumerator DestroyAfterDelay()
-	{
-		yield return new WaitForSeconds(destroyDelay);
-		Destroy(gameObject);
+		Destroy(gameObject, destroyDelay);
 	}
 
 	private void CloseButton()
