@@ -9,27 +9,17 @@ public struct CalcMaxProperties
 	private static readonly PlayerUpgrades.Type[] strengthUpgrades = { PlayerUpgrades.Type.Armor, PlayerUpgrades.Type.Helmet, PlayerUpgrades.Type.Boots, PlayerUpgrades.Type.Backpack };
 	private static readonly PlayerUpgrades.Type[] firePowerUpgrades = { PlayerUpgrades.Type.Barrel, PlayerUpgrades.Type.Magazine, PlayerUpgrades.Type.Sight };
 
-	private static readonly PlayerPurchasedStuff.ItemType[] specialists =
-	{
-		PlayerPurchasedStuff.ItemType.grenadier,
-		PlayerPurchasedStuff.ItemType.airborne,
-		PlayerPurchasedStuff.ItemType.medic,
-		PlayerPurchasedStuff.ItemType.machineGunner,
-		PlayerPurchasedStuff.ItemType.flamer,
-		PlayerPurchasedStuff.ItemType.deltaForce,
-		PlayerPurchasedStuff.ItemType.gatlingGunner
-	};
 	private static readonly float[] specialistStrength = { 10f, 15f, 20f, 15f, 15f, 20f, 20f };
 	private static readonly float[] specialistFirePower = { 15f, 10f, 5f, 20f, 20f, 20f, 25f };
 
 	public float GetMaxStrength(int soldierCount)
 	{
-		return MaxSquad(soldierCount, strengthUpgrades) + Largest(specialistStrength);
+		return MaxSquad(soldierCount, strengthUpgrades) + Mathf.Max(specialistStrength);
 	}
 
 	public float GetMaxFirePower(int soldierCount)
 	{
-		return MaxSquad(soldierCount, firePowerUpgrades) + Largest(specialistFirePower);
+		return MaxSquad(soldierCount, firePowerUpgrades) + Mathf.Max(specialistFirePower);
 	}
 
 	public float GetCurrentStrength()
@@ -72,21 +62,17 @@ public struct CalcMaxProperties
 		return sum;
 	}
 
-	private static float Largest(float[] values)
-	{
-		float largest = 0f;
-		foreach (float value in values)
-			largest = Mathf.Max(largest, value);
-		return largest;
-	}
-
 	private float Specialist(float[] values, PlayerPurchasedStuff.ItemType item)
 	{
-		int index = System.Array.IndexOf(specialists, item);
-		for (int i = 0; i < specialists.Length && index < 0; i++) {
-			if (PlayerPurchasedStuff.GetItemCount(specialists[i]) > 0)
-				index = i;
+		for (PlayerPurchasedStuff.ItemType s = PlayerPurchasedStuff.ItemType.grenadier; s <= PlayerPurchasedStuff.ItemType.gatlingGunner && !IsSpecialist(item); s++) {
+			if (PlayerPurchasedStuff.GetItemCount(s) > 0)
+				item = s;
 		}
-		return index < 0 ? 0f : values[index];
+		return IsSpecialist(item) ? values[item - PlayerPurchasedStuff.ItemType.grenadier] : 0f;
+	}
+
+	private static bool IsSpecialist(PlayerPurchasedStuff.ItemType item)
+	{
+		return PlayerPurchasedStuff.GetItemClass(item) == PlayerPurchasedStuff.ItemClass.specialist;
 	}
 }

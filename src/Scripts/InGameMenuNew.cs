@@ -41,10 +41,7 @@ public class InGameMenuNew : MonoBehaviour
 
 	public void OpenRealMoney()
 	{
-		if (GameObject.Find("RealMoneyMenuNew(Clone)") != null)
-			return;
-		Object menu = realMoneyMenuPrefab != null ? realMoneyMenuPrefab : Resources.Load("RealMoneyMenuNew");
-		if (menu != null)
-			Instantiate(menu);
+		if (GameObject.Find("RealMoneyMenuNew(Clone)") == null)
+			Instantiate(realMoneyMenuPrefab);
 	}
 }

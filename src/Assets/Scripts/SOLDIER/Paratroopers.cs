@@ -27,12 +27,18 @@ public class Paratroopers : MonoBehaviour
 		landing.x += 3f * (calledCount % 4 + 1);
 		calledCount++;
 		Vector3 start = landing + new Vector3(0f, dropHeight * Mathf.Max(1, yIncreaseFactor), 0f);
-		GameObject trooper = paratrooperPrefab != null ? ((Transform)Instantiate(paratrooperPrefab, start, Quaternion.identity)).gameObject : new GameObject("Paratrooper");
+		GameObject trooper = Spawn(paratrooperPrefab, start);
+		iTween.MoveTo(trooper, iTween.Hash("position", landing, "time", dropTime, "easetype", "linear"));
+	}
+
+	internal static GameObject Spawn(Transform prefab, Vector3 position)
+	{
+		GameObject trooper = prefab != null ? ((Transform)Instantiate(prefab, position, Quaternion.identity)).gameObject : new GameObject("Paratrooper");
 		trooper.name = "Paratrooper";
 		trooper.tag = "Soldier";
-		trooper.transform.position = start;
+		trooper.transform.position = position;
 		if (trooper.GetComponent<CharacterBase>() == null)
 			trooper.AddComponent<CharacterBase>();
-		iTween.MoveTo(trooper, iTween.Hash("position", landing, "time", dropTime, "easetype", "linear"));
+		return trooper;
 	}
 }
