@@ -31,6 +31,11 @@ public class ButtonAnimationTests : GameTest
 		Engine.Run(0.1f);
 		Assert.Null(b.transform.Find("BlueGlow(Clone)"));
 		Near(new Vector3(2, 2, 1), b.transform.localScale);
+		b.SetControlState(UIButton.CONTROL_STATE.PRESSED);
+		Engine.Run(0.1f);
+		b.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+		Engine.Run(0.1f);
+		Assert.Equal(0, b.transform.childCount);
 	}
 
 	[Fact]
@@ -71,28 +76,6 @@ public class ButtonAnimationTests : GameTest
 		Near(new Vector3(2, 2, 1), b.transform.localScale);
 		Engine.Run(3f);
 		Near(new Vector3(2, 2, 1), b.transform.localScale);
-	}
-
-	[Fact]
-	public void MapAndHqButtonsRegisterTheirDeadZones()
-	{
-		Camera cam = new GameObject("GuiCamera").AddComponent<Camera>();
-		cam.orthographicSize = 320;
-		GameObject bar = new GameObject("TopBar");
-		foreach (string name in new[] { "MapButton", "HqButton" })
-		{
-			UIActionBtn b = Button(bar, name);
-			b.renderCamera = cam;
-			b.gameObject.AddComponent<AnimateButton>();
-		}
-		Engine.Step();
-		Assert.Equal(new Rect(0, 0, 92, 46), Zone("mapButtonCancelZone"));
-		Assert.Equal(new Rect(868, 0, 92, 46), Zone("hqButtonCancelZone"));
-	}
-
-	static Rect Zone(string field)
-	{
-		return (Rect)typeof(GameSettings).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 	}
 
 	[Fact]

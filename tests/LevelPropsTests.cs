@@ -43,7 +43,7 @@ public class LevelPropsTests : GameTest
 	[Fact]
 	public void LowEndDevicesLoseThePropAndItsClips()
 	{
-		Application.platform = RuntimePlatform.IPhonePlayer;
+		Application.SetIPhonePlatform();
 		Screen.width = 480; Screen.height = 320;
 		GameObject hd = new GameObject("HdProps");
 		AudioSource birds = Add<AudioSource>(hd, "Birds");

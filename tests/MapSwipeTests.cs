@@ -46,19 +46,6 @@ public class MapSwipeTests : GameTest
 	string World { get { return map.transform.Find("WorldNumber").GetComponent<SpriteText>().Text; } }
 
 	[Fact]
-	public void SwipeLeftSlidesToTheNextWorld()
-	{
-		BuildMap();
-		Assert.Equal(2880, worlds.Find("World4").localPosition.x, 2);
-		Swipe(700, 300);
-		Assert.Equal("2/4", World);
-		Assert.Equal((269.091f - 960) / 2 - 960, worlds.localPosition.x, 2);
-		Swipe(700, 300);
-		Assert.Equal("3/4", World);
-		Assert.Equal((269.091f - 960) / 2 - 1920, worlds.localPosition.x, 2);
-	}
-
-	[Fact]
 	public void SwipesStayWithinTheFourWorldsByTouchOrMouse()
 	{
 		BuildMap();

@@ -45,7 +45,6 @@ namespace UnityEngine
 		Material[] instanced;
 
 		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { sharedMaterials = new[] { value }; } }
 		public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); instanced = null; } }
 
 		public Material[] materials
@@ -132,7 +131,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (Camera c in FindObjectsOfType<Camera>()) if (c.enabled && c.CompareTag("MainCamera")) return c;
+				foreach (Camera c in FindObjectsOfType<Camera>()) if (c.enabled && c.tag == "MainCamera") return c;
 				return null;
 			}
 		}
@@ -247,8 +246,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		public int GetClipCount() { return states.Count; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{

@@ -28,15 +28,6 @@ namespace UnityEngine
 
 		public int length { get { return list.Count; } }
 
-		public int AddKey(float time, float value)
-		{
-			int i = 0;
-			while (i < list.Count && list[i].time < time) i++;
-			if (i < list.Count && list[i].time == time) return -1;
-			list.Insert(i, new Keyframe(time, value));
-			return i;
-		}
-
 		public float Evaluate(float time)
 		{
 			if (list.Count == 0) return 0f;

@@ -210,9 +210,9 @@ namespace UnityEngine
 
 		// ---- coroutines and Invoke ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = name };
+			Coroutine c = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(c);
 			Advance(c);
 			return c;
@@ -229,7 +229,7 @@ namespace UnityEngine
 			c.waitFor = y;
 			c.resumeFrame = Time.frameCount;
 			if (y is WaitForSeconds w) c.resumeTime = Time.time + w.seconds;
-			else if (y is IEnumerator nested) c.waitFor = StartCoroutine(c.owner, nested, null);
+			else if (y is IEnumerator nested) c.waitFor = StartCoroutine(c.owner, nested);
 		}
 
 		static void RunCoroutines()
@@ -278,7 +278,7 @@ namespace UnityEngine
 					if (go.transform.parentValue == null && !go.dontDestroyOnLoad) DestroyNow(go);
 				if (!levelNames.Contains(level)) levelNames.Add(level);
 				int index = levelNames.IndexOf(level);
-				Application.SetLoadedLevel(level, index);
+				Application.SetLoadedLevel(level);
 				Time.LevelLoaded();
 				foreach (MonoBehaviour mb in LiveBehaviours()) Invoke(mb, "OnLevelWasLoaded", index, true, false);
 			}
@@ -297,13 +297,13 @@ namespace UnityEngine
 							if (Live(g)) Disable(mb);
 							if (mb.awoken) Invoke(mb, "OnDestroy", null, false, false);
 						}
+				if (go.transform.parentValue != null) go.transform.parentValue.children.Remove(go.transform);
 				foreach (GameObject g in sub)
 				{
+					allObjects.Remove(g);
 					g.destroyed = true;
 					foreach (Component c in g.components) c.destroyed = true;
-					allObjects.Remove(g);
 				}
-				if (go.transform.parentValue != null) go.transform.parentValue.children.Remove(go.transform);
 			}
 			else if (obj is Component comp)
 			{
@@ -313,8 +313,8 @@ namespace UnityEngine
 					if (Live(comp.owner)) Disable(mb);
 					if (mb.awoken) Invoke(mb, "OnDestroy", null, false, false);
 				}
-				comp.destroyed = true;
 				comp.owner.components.Remove(comp);
+				comp.destroyed = true;
 			}
 			else obj.destroyed = true;
 		}
@@ -374,7 +374,7 @@ namespace UnityEngine
 			src.CopyTo(dst);
 			for (Type t = src.GetType(); t != null && t.Assembly != engineAssembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && f.IsPublic)
 						f.SetValue(dst, Remap(f.GetValue(src), map));
 			if (src is Behaviour sb) ((Behaviour)dst).enabled = sb.enabled;
 		}

@@ -21,18 +21,5 @@ namespace UnityEngine
 			int layer;
 			return layerName != null && layers.TryGetValue(layerName, out layer) ? layer : -1;
 		}
-
-		public static string LayerToName(int layer)
-		{
-			foreach (KeyValuePair<string, int> p in layers) if (p.Value == layer) return p.Key;
-			return "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-			return mask;
-		}
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return id; }
-
 		internal static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 
 		public static implicit operator bool(Object exists) { return !IsNull(exists); }
@@ -54,8 +52,6 @@ namespace UnityEngine
 			if (t > 0f) Engine.timedDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 			else if (!Engine.pendingDestroys.Contains(obj)) Engine.pendingDestroys.Add(obj);
 		}
-
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Time, Input, Application, Screen, PlayerPrefs, Resources, TextAsset and Debug; the host
-// (a test or the example) sets the input, the platform and the network state, and registers prefabs.
+// (a test or the example) sets the input and the network state, and registers prefabs; only a test sets another phone.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,19 +44,16 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-		static readonly bool[] mouseHeld = new bool[3], mousePressed = new bool[3], mouseDown = new bool[3], mouseReleased = new bool[3], mouseUp = new bool[3];
+		static readonly bool[] mouseHeld = new bool[3], mousePressed = new bool[3], mouseDown = new bool[3];
 		static Touch[] touches = new Touch[0];
 
 		public static Vector3 mousePosition { get; set; }
 		public static bool anyKey { get { return held.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2]; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
 		// host: a key pressed now is "down" during the next frame and held until released
 		public static void PressKey(KeyCode key) { if (held.Add(key)) pressed.Add(key); }
@@ -65,7 +62,6 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool isDown)
 		{
 			if (isDown && !mouseHeld[button]) mousePressed[button] = true;
-			if (!isDown && mouseHeld[button]) mouseReleased[button] = true;
 			mouseHeld[button] = isDown;
 		}
 
@@ -74,14 +70,7 @@ namespace UnityEngine
 			Touch[] next = new Touch[positions.Length];
 			for (int i = 0; i < positions.Length; i++)
 			{
-				bool known = i < touches.Length;
-				next[i] = new Touch
-				{
-					fingerId = i,
-					position = positions[i],
-					deltaPosition = known ? positions[i] - touches[i].position : Vector2.zero,
-					phase = !known ? TouchPhase.Began : positions[i] == touches[i].position ? TouchPhase.Stationary : TouchPhase.Moved
-				};
+				next[i] = new Touch { position = positions[i] };
 			}
 			touches = next;
 		}
@@ -93,8 +82,7 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++)
 			{
 				mouseDown[i] = mousePressed[i];
-				mouseUp[i] = mouseReleased[i];
-				mousePressed[i] = mouseReleased[i] = false;
+				mousePressed[i] = false;
 			}
 		}
 
@@ -102,13 +90,12 @@ namespace UnityEngine
 		{
 			down.Clear();
 			Array.Clear(mouseDown, 0, 3);
-			Array.Clear(mouseUp, 0, 3);
 		}
 
 		internal static void Reset()
 		{
 			held.Clear(); pressed.Clear(); down.Clear();
-			foreach (bool[] a in new[] { mouseHeld, mousePressed, mouseDown, mouseReleased, mouseUp }) Array.Clear(a, 0, 3);
+			foreach (bool[] a in new[] { mouseHeld, mousePressed, mouseDown }) Array.Clear(a, 0, 3);
 			touches = new Touch[0];
 			mousePosition = Vector3.zero;
 		}
@@ -116,25 +103,24 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static bool isEditor { get; set; }
+		public static RuntimePlatform platform { get; private set; } = RuntimePlatform.Android;
+		public static bool isEditor { get { return false; } }
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string loadedLevelName { get; private set; } = "";
-		public static int loadedLevel { get; private set; }
 
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL(" + url + ")"); }
-		public static void Quit() { Debug.Log("Application.Quit()"); }
 
-		internal static void SetLoadedLevel(string name, int index) { loadedLevelName = name; loadedLevel = index; }
+		// tests only: run as an iPhone (never as the editor)
+		public static void SetIPhonePlatform() { platform = RuntimePlatform.IPhonePlayer; }
+
+		internal static void SetLoadedLevel(string name) { loadedLevelName = name; }
 
 		internal static void Reset()
 		{
 			platform = RuntimePlatform.Android;
-			isEditor = false;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			loadedLevelName = "";
-			loadedLevel = 0;
 		}
 	}
 
@@ -153,12 +139,9 @@ namespace UnityEngine
 		public static void DeleteAll() { values.Clear(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
 	}
 
