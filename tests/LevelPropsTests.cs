@@ -24,7 +24,7 @@ public class LevelPropsTests : GameTest
 	{
 		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
 		cam.AddComponent<Camera>().transform.position = new Vector3(10, 5, 0);
-		LevelStatics.ResetLevelStatics();
+		cam.AddComponent<CameraFollowTarget>();
 		GameObject sign = new GameObject("Sign");
 		sign.AddComponent<LookAtCamera>();
 		GameObject hd = new GameObject("HdProps");

@@ -67,6 +67,7 @@ public static class SaveSystem
 		LevelEnd.gotoEquip = LevelEnd.gotoSpecial = -1;
 		LevelStatics.myMainCamera = null;
 		LevelStatics.MissionStartItem = string.Empty;
+		Sevendaybuy.sevendaybuytag = PlayerPrefs.GetString("lingqutag", "0#0#0#0#0#0#0#").Split('#');
 		ChargeRankAward.getServerRank = ChargeRankAward.NewRanks();
 
 		CommandPoints.current = PlayerPrefs.GetInt("CommandPoints", 0);

@@ -6,6 +6,11 @@ public class CameraFollowTarget : MonoBehaviour
 	private Vector3 offset;
 	private bool hasOffset;
 
+	void Awake()
+	{
+		LevelStatics.myMainCamera = GetComponent<Camera>();
+	}
+
 	void LateUpdate()
 	{
 		if (target == null)
