@@ -156,6 +156,7 @@ public class ButtonAnimations : MonoBehaviour
 	public void DoNotDestroyBlueGlow()
 	{
 		doNotDestroyBlueGlow = true;
-		InstatiateGlow();
+		if (instantiatedBlueGlow == null)
+			InstatiateGlow();
 	}
 }

@@ -76,6 +76,14 @@ public class ButtonAnimationTests : GameTest
 		Near(new Vector3(2, 2, 1), b.transform.localScale);
 		Engine.Run(3f);
 		Near(new Vector3(2, 2, 1), b.transform.localScale);
+		// switched off and on again at once: one pulse, shrinking for a full second from the new start
+		b.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+		Engine.Run(0.5f);
+		b.SetControlState(UIButton.CONTROL_STATE.DISABLED);
+		Engine.Step();
+		b.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+		Engine.Run(0.75f);
+		Assert.InRange(b.transform.localScale.x, 1.6f, 1.75f);
 	}
 
 	[Fact]

@@ -194,6 +194,21 @@ public class InGameButtonsTests : GameTest
 	}
 
 	[Fact]
+	public void ANormalMissionRaisesTheParatrooperPriceFromItsOwnAndRestoresIt()
+	{
+		ShopInventory.GetItem(ItemBase.ItemName.Paratrooper).SetPrice(0, 20);
+		Level();
+		DogTags.AddDogTags(20);
+		Engine.Step();
+		root.SendMessage("QuickBuyParatrooper");
+		Assert.Equal(0, DogTags.GetDogTags());
+		Assert.Equal("30", Text(b.ParatrooperButton.Find("Price")));
+		Object.Destroy(root);
+		Engine.Step();
+		Assert.Equal(20, ShopInventory.GetItem(ItemBase.ItemName.Paratrooper).GetPrice().medalPrice);
+	}
+
+	[Fact]
 	public void MissionTimerShowsMinutesAndSecondsAndBeepsInTheLastHalfMinute()
 	{
 		Level();

@@ -188,6 +188,8 @@ public class ServerPushTests : GameTest, IDisposable
 		Push("onGetAllActivityList", "#73|" + DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd HH:mm:ss") + "|2016-02-25#");
 		Assert.True(GameSettings.ZombieRank);
 		Assert.True(GameSettings.ZombieRankActivitisEnd);
+		Push("onGetAllActivityList", "#73|" + DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") + "|2016-02-25#");
+		Assert.False(GameSettings.ZombieRankActivitisEnd);
 		Push("onGetAllActivityList", "#69|x|y#");
 		Assert.False(GameSettings.ZombieRank);
 		Assert.True(GameSettings.ZombieRankActivitisAllHide);

@@ -165,6 +165,12 @@ public class SquadTests : GameTest
 			Assert.True(panel == null);
 			Assert.Equal(Shown2D, s.twoDeeElements.position);
 		}
+		s.gameObject.SendMessage("ItemButton");
+		Engine.Run(1f);
+		Assert.Equal(Hidden2D, s.twoDeeElements.position);
+		Assert.False(s.BackButton());
+		Engine.Run(1.5f);
+		Assert.Equal(Shown2D, s.twoDeeElements.position);
 		Assert.True(s.BackButton());
 		LevelEnd.gotoEquip = 1;
 		Engine.Step();

@@ -314,7 +314,8 @@ public class InGameButtonsNew : MonoBehaviour
 			}
 		}
 		else {
-			transform.FindChild("QuickBuyButton/ParatrooperButton/Price").GetComponent<SpriteText>().Text = ShopInventory.GetItem(ItemBase.ItemName.Paratrooper).GetPrice().medalPrice.ToString() ;
+			OriginalParatrooperPrice = ShopInventory.GetItem(ItemBase.ItemName.Paratrooper).GetPrice().medalPrice;
+			transform.FindChild("QuickBuyButton/ParatrooperButton/Price").GetComponent<SpriteText>().Text = OriginalParatrooperPrice.ToString() ;
 		}
 		
 		if ( Application.loadedLevelName != GameSettings.bootCampSceneName ) {
@@ -1248,7 +1249,7 @@ public class InGameButtonsNew : MonoBehaviour
 	}
 
 	void OnDestroy() {
-		if ( MenuProperties.nextMissionIsZombie ) {
+		if ( MenuProperties.nextMissionIsZombie || ParatrooperTotal > 0 ) {
 			ShopInventory.GetItem( ItemBase.ItemName.Paratrooper ).SetPrice( 0 , OriginalParatrooperPrice ) ;
 		}
 	}

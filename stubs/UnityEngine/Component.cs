@@ -67,6 +67,8 @@ namespace UnityEngine
 			return routine == null ? null : Engine.StartCoroutine(this, routine);
 		}
 
+		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
+
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.PendingInvoke(this, methodName, Time.time + time, -1f)); }
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -117,8 +117,8 @@ public class EventDlgLogic : MonoBehaviour
                     CheckSeverDate();
                     yield break;
                 }
+                yield return new WaitForSeconds(1.5f);
             }
-            yield return new WaitForSeconds(1.5f);
             WaitLog.gameObject.SetActive(false);
             
         }

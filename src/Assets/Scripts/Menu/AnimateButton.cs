@@ -189,6 +189,7 @@ public class AnimateButton : MonoBehaviour
 		if (isPlay)
 		{
 			isPlay = false;
+			StopAllCoroutines();
 			
 			if( highlightTransform != null)
 			{

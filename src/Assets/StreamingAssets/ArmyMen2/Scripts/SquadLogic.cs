@@ -227,6 +227,10 @@ public class SquadLogic : MonoBehaviour
 
 	private void HideItemSelection()
 	{
+		if (this.ItemSelection == null)
+		{
+			return;
+		}
 		iTween.MoveTo(this.ItemSelection, iTween.Hash(new object[]
 		{
 			"position",
@@ -875,8 +879,9 @@ public class SquadLogic : MonoBehaviour
 		{
 			this.Create3DSoldiers();
 		}
-		catch
+		catch (Exception exception)
 		{
+			UnityEngine.Debug.LogException(exception);
 		}
 		this.RepositionSoldiers();
 	}

@@ -209,7 +209,7 @@ public class AndroidToU3DUIMsgCtrl : MonoBehaviour
                 GameSettings.ZombieRankEndTime = DateTime.Parse(lists[1]).ToString("yyyy-MM-dd");
                 if (Application.isEditor)
                 {
-                    int datetotal = (DateTime.Now - DateTime.Parse(lists[1])).Days;
+                    double datetotal = (DateTime.Now - DateTime.Parse(lists[1])).TotalDays;
                     if (datetotal < 0)
                     {
                         GameSettings.ZombieRankActivitisEnd = false;        //如果活动没有结束则刷新本地信息
@@ -221,7 +221,7 @@ public class AndroidToU3DUIMsgCtrl : MonoBehaviour
                 }
                 else
                 {
-                    int datetotal = (MM.getSystemDate() - DateTime.Parse(lists[1])).Days;
+                    double datetotal = (MM.getSystemDate() - DateTime.Parse(lists[1])).TotalDays;
                     if (datetotal < 0)
                     {
                         GameSettings.ZombieRankActivitisEnd = false;

@@ -192,13 +192,13 @@ public class RechargeList : MonoBehaviour
                 non.money = info[1];
                 if (type == 8)
                 {
-                    RankToptenDay.Add(i, non);
+                    RankToptenDay[i] = non;
                     Debug.LogError("RankToptenDay:" + RankToptenDay[i].ID);
 
                 }
                 else if (type == 9)
                 {
-                    RankToptenAll.Add(i, non);
+                    RankToptenAll[i] = non;
                     Debug.LogError("RankToptenAll:" + RankToptenAll[i].ID);
                 }
             }
