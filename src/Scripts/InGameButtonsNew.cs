@@ -1365,7 +1365,7 @@ public class InGameButtonsNew : MonoBehaviour
 					distance = Vector3.Distance(enemys[i].transform.position, soldier.position);
 					if (distance < distanceRange)
 						enemyCount++;
-					if (distance < minVBDis && distance < distanceRange) {
+					if (distance < distanceRange) {
 						minEnemyDis = distance;
 						if (!playAirstrikeAnima && enemyCount > 5) {
 							PlayBtnAnimation(3, true);
