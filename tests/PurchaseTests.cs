@@ -17,7 +17,7 @@ public class PurchaseTests : GameTest
 	static int Has(ItemBase.ItemName item) { return PlayerInventory.GetAmount(item); }
 
 	[Fact]
-	public void J2_RookieFromTheRecommendDialogIsUnpaidAndFails()
+	public void RookieFromTheRecommendDialogIsUnpaidAndFails()
 	{
 		GameObject dlg = new GameObject("RecommendDlg");
 		RecommendLogic logic = Add<RecommendLogic>(dlg, "Logic");

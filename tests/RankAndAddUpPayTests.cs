@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs J6 (the recharge ranking board) and J7 (cumulative recharge rewards), on prefabs built as the game's hold them.
+// The recharge ranking board and the cumulative recharge rewards, on prefabs built as the game's hold them.
 public class RankAndAddUpPayTests : GameTest
 {
 	static RechargeList Board()
@@ -37,7 +37,7 @@ public class RankAndAddUpPayTests : GameTest
 	static string[] PlayerRow(RechargeList b) { return new[] { Text(b, "PlayerInfo/Info0"), Text(b, "PlayerInfo/Info1"), Text(b, "PlayerInfo/Info2") }; }
 
 	[Fact]
-	public void J6_AfterTheEndTheBoardAsksForAllTimeRanksAndShowsTheServersAnswers()
+	public void AfterTheEndTheBoardAsksForAllTimeRanksAndShowsTheServersAnswers()
 	{
 		RechargeList board = Board();
 		Assert.Equal(new[] { "null", "0" }, Row(board, 1));
@@ -64,7 +64,7 @@ public class RankAndAddUpPayTests : GameTest
 	}
 
 	[Fact]
-	public void J6_WithoutNetworkNothingIsRequestedAndAGoneBoardHearsNothing()
+	public void WithoutNetworkNothingIsRequestedAndAGoneBoardHearsNothing()
 	{
 		Application.internetReachability = NetworkReachability.NotReachable;
 		RechargeList board = Board();
@@ -101,7 +101,7 @@ public class RankAndAddUpPayTests : GameTest
 	}
 
 	[Fact]
-	public void J7_APaidTierShowsItsRewardsAndIsClaimedOnce()
+	public void APaidTierShowsItsRewardsAndIsClaimedOnce()
 	{
 		PlayerPrefs.SetInt("All_top_up", 36);
 		AddUpPayItem item = Tier(30);
@@ -131,7 +131,7 @@ public class RankAndAddUpPayTests : GameTest
 	}
 
 	[Fact]
-	public void J7_TooLittlePaidOpensTheShopAndHidesThePanel()
+	public void TooLittlePaidOpensTheShopAndHidesThePanel()
 	{
 		TopBar();
 		PlayerPrefs.SetInt("All_top_up", 12);
@@ -145,7 +145,7 @@ public class RankAndAddUpPayTests : GameTest
 	}
 
 	[Fact]
-	public void J7_ZeroRewardsAreHiddenAndAClaimedTierShowsClaimed()
+	public void ZeroRewardsAreHiddenAndAClaimedTierShowsClaimed()
 	{
 		PlayerPrefs.SetString("addUpPay_6", "done");
 		AddUpPayItem item = Tier(6);

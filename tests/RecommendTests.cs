@@ -17,7 +17,7 @@ public class RecommendTests : GameTest
 	}
 
 	[Fact]
-	public void J12_SuperPropForMedalsGivesEightOfEachAmmo()
+	public void SuperPropForMedalsGivesEightOfEachAmmo()
 	{
 		DogTags.AddDogTags(60);
 		Dialog().gameObject.SendMessage("BuySuperProp");

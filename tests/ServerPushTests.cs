@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs J4 and J5: what the server pushes through the Android host to "MMSDK" and "AndroidToU3DMsg".
+// What the server pushes through the Android host to "MMSDK" and "AndroidToU3DMsg".
 public class ServerPushTests : GameTest, IDisposable
 {
 	readonly List<string> heard = new List<string>();
@@ -31,7 +31,7 @@ public class ServerPushTests : GameTest, IDisposable
 	static double VipDaysLeft() { return Math.Round((new DateTime(MenuProperties.VipEndDate) - DateTime.Now).TotalDays); }
 
 	[Fact]
-	public void J4_ServerPresentsAreGrantedListedInOnePopupAndSaved()
+	public void ServerPresentsAreGrantedListedInOnePopupAndSaved()
 	{
 		mmsdk.SendMessage("onSendPresents", "0#1000|1#50|2#3|5#7|6#3");
 
@@ -58,7 +58,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J4_PresentsSkipMalformedAndZeroEntriesAndAnExistingVipIsExtended()
+	public void PresentsSkipMalformedAndZeroEntriesAndAnExistingVipIsExtended()
 	{
 		mmsdk.SendMessage("onSendPresents", "x#5|3#0|4#abc|4#2#1|4|99#5|4#2|5#7");
 		Assert.Equal(2, PlayerInventory.getAirStrikeAmount());
@@ -72,7 +72,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J4_SettingsFromTheServerTakeOnlyValuesInRange()
+	public void SettingsFromTheServerTakeOnlyValuesInRange()
 	{
 		foreach (string n in new[] { "0", "20", "abc", "19", "25" }) mmsdk.SendMessage("setAutoBuyItemNum", n);
 		Assert.Equal(19, MenuProperties.AutoBuyItemNum);
@@ -94,7 +94,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J4_PayCancelDuringAPurchaseCancelsItAndUnpauses()
+	public void PayCancelDuringAPurchaseCancelsItAndUnpauses()
 	{
 		IAPagent.StartPurchase(ShopInventory.GetItem(ItemBase.ItemName.MedalsPackage1).GetDLClink(), "tips");
 		Engine.Step();
@@ -109,7 +109,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J4_LoginMovesTheMainScreenOnAndCloseDropsTheRedeemPopup()
+	public void LoginMovesTheMainScreenOnAndCloseDropsTheRedeemPopup()
 	{
 		MainScreenLogic main = new GameObject("MainScreen").AddComponent<MainScreenLogic>();
 		main.mapScreen = new GameObject("MapScreen");
@@ -130,7 +130,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J5_ServerPushesSetWhatTheyName()
+	public void ServerPushesSetWhatTheyName()
 	{
 		string end = DateTime.Now.AddDays(5).ToString("yyyy-MM-dd HH:mm:ss");
 		PlayerPrefs.SetInt("ZombieWeeklyRank_Reward", 1);
@@ -183,7 +183,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J5_ActivityEndComesFromTheServerDate()
+	public void ActivityEndComesFromTheServerDate()
 	{
 		Push("onGetAllActivityList", "#73|" + DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd HH:mm:ss") + "|2016-02-25#");
 		Assert.True(GameSettings.ZombieRank);
@@ -196,7 +196,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J5_ZombieAwardFollowsTheRankAndAFailedCheckGivesNothing()
+	public void ZombieAwardFollowsTheRankAndAFailedCheckGivesNothing()
 	{
 		Push("onGetZombieCheckAward", "1|1");
 		Assert.Null(GameObject.Find("Popup"));
@@ -213,7 +213,7 @@ public class ServerPushTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void J5_ShortOrEmptyValuesKeepWhatIsStored()
+	public void ShortOrEmptyValuesKeepWhatIsStored()
 	{
 		Push("OnGetEquipmentPrice", "150|150|150|150|150|150|150");
 		Push("OnGetEquipmentPrice", "1|2");

@@ -1,4 +1,4 @@
-// J10 (specialist rental) and J11 (specialist offers).
+// Specialist rental and specialist offers.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J16: shop counters (AvaibleItemsCounter) and squad bars (Groupstats with BarSize).
+// Shop counters (AvaibleItemsCounter) and squad bars (Groupstats with BarSize).
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job J14: the squad screen (SquadLogic) with what its scene holds, pressed as EZ GUI presses it.
+// The squad screen (SquadLogic) with what its scene holds, pressed as EZ GUI presses it.
 using System;
 using UnityEngine;
 using Xunit;

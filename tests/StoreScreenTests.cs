@@ -26,7 +26,7 @@ public class StoreScreenTests : GameTest
 	static string Text(Transform t) { return t.GetComponent<SpriteText>().Text; }
 
 	[Fact]
-	public void J3_StoreShowsPricesSlidesPagesMarksBoughtItemsAndCloses()
+	public void StoreShowsPricesSlidesPagesMarksBoughtItemsAndCloses()
 	{
 		CommandPoints.AddCommandPoints(12000);
 		DogTags.AddDogTags(1500);
