@@ -153,10 +153,10 @@ public class SquadLogic : MonoBehaviour
 		this.camera = CameraSelector.GetPerspective();
 		this.UpdateNewItems();
 		this.UpdateItemAmount();
-		Transform transform = this.SpecialistButton.transform.FindChild("MuteIcon");
-		if (transform != null)
+		Transform muteIcon = this.SpecialistButton.transform.FindChild("MuteIcon");
+		if (muteIcon != null)
 		{
-			this.SpecialistDisIcon = transform.gameObject;
+			this.SpecialistDisIcon = muteIcon.gameObject;
 		}
 	}
 
@@ -643,10 +643,10 @@ public class SquadLogic : MonoBehaviour
 			}
 			if (MenuProperties.nextLevel == 6 && PlayerUpgrades.GetLevel(PlayerUpgrades.Type.Armor) < 5)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Equipmentoptry/EquipmentTopbuy"));
-				if (gameObject != null)
+				GameObject topBuy = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Equipmentoptry/EquipmentTopbuy"));
+				if (topBuy != null)
 				{
-					gameObject.transform.GetComponent<EquipmentTopBuy>().ShowEquipmentTopbuyItem(PlayerUpgrades.Type.Armor);
+					topBuy.transform.GetComponent<EquipmentTopBuy>().ShowEquipmentTopbuyItem(PlayerUpgrades.Type.Armor);
 				}
 				else
 				{
@@ -656,10 +656,10 @@ public class SquadLogic : MonoBehaviour
 			}
 			if (MenuProperties.nextLevel == 7 && PlayerUpgrades.GetLevel(PlayerUpgrades.Type.Boots) < 5)
 			{
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Equipmentoptry/EquipmentTopbuy"));
-				if (gameObject2 != null)
+				GameObject topBuy = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Equipmentoptry/EquipmentTopbuy"));
+				if (topBuy != null)
 				{
-					gameObject2.transform.GetComponent<EquipmentTopBuy>().ShowEquipmentTopbuyItem(PlayerUpgrades.Type.Boots);
+					topBuy.transform.GetComponent<EquipmentTopBuy>().ShowEquipmentTopbuyItem(PlayerUpgrades.Type.Boots);
 				}
 				else
 				{
@@ -674,28 +674,28 @@ public class SquadLogic : MonoBehaviour
 					this.ShowSpecial();
 					return;
 				}
-				int num = 0;
-				PlayerUpgrades.Type[] array = new PlayerUpgrades.Type[3];
+				int upgradeCount = 0;
+				PlayerUpgrades.Type[] upgrades = new PlayerUpgrades.Type[3];
 				if (PlayerUpgrades.GetLevel(PlayerUpgrades.Type.Armor) < 5)
 				{
-					array[num] = PlayerUpgrades.Type.Armor;
-					num++;
+					upgrades[upgradeCount] = PlayerUpgrades.Type.Armor;
+					upgradeCount++;
 				}
 				if (PlayerUpgrades.GetLevel(PlayerUpgrades.Type.Barrel) < 5)
 				{
-					array[num] = PlayerUpgrades.Type.Barrel;
-					num++;
+					upgrades[upgradeCount] = PlayerUpgrades.Type.Barrel;
+					upgradeCount++;
 				}
 				if (PlayerUpgrades.GetLevel(PlayerUpgrades.Type.Magazine) < 5)
 				{
-					array[num] = PlayerUpgrades.Type.Magazine;
-					num++;
+					upgrades[upgradeCount] = PlayerUpgrades.Type.Magazine;
+					upgradeCount++;
 				}
-				int num2 = UnityEngine.Random.Range(0, num);
-				GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Equipmentoptry/EquipmentTopbuy"));
-				if (gameObject3 != null && num > 0)
+				int randomIndex = UnityEngine.Random.Range(0, upgradeCount);
+				GameObject topBuy = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Equipmentoptry/EquipmentTopbuy"));
+				if (topBuy != null && upgradeCount > 0)
 				{
-					gameObject3.transform.GetComponent<EquipmentTopBuy>().ShowEquipmentTopbuyItem(array[num2]);
+					topBuy.transform.GetComponent<EquipmentTopBuy>().ShowEquipmentTopbuyItem(upgrades[randomIndex]);
 				}
 				else
 				{
@@ -785,26 +785,26 @@ public class SquadLogic : MonoBehaviour
 	private Transform CreateSpecialist(Transform specialistType, Transform soldiersParent, int totalCount, float stateSpeedUpperLimit, ref int counter)
 	{
 		this.soldiersParent.GetChild(0).renderer.enabled = true;
-		Transform transform = (Transform)UnityEngine.Object.Instantiate(specialistType, this.soldiersParent.position, Quaternion.identity);
-		transform.transform.RotateAroundLocal(new Vector3(0f, 1f, -0.06f), 3.14159274f);
-		transform.transform.localScale = this.soldierScale;
-		foreach (AnimationState animationState in transform.transform.animation)
+		Transform specialist = (Transform)UnityEngine.Object.Instantiate(specialistType, this.soldiersParent.position, Quaternion.identity);
+		specialist.transform.RotateAroundLocal(new Vector3(0f, 1f, -0.06f), Mathf.PI);
+		specialist.transform.localScale = this.soldierScale;
+		foreach (AnimationState animationState in specialist.transform.animation)
 		{
 			animationState.speed = UnityEngine.Random.Range(0.4f, stateSpeedUpperLimit);
 		}
-		transform.transform.parent = soldiersParent;
+		specialist.transform.parent = soldiersParent;
 		if (this.randomIdleAnimationScript != null)
 		{
-			this.randomIdleAnimationScript.AddSoldier(transform);
+			this.randomIdleAnimationScript.AddSoldier(specialist);
 		}
-		return transform;
+		return specialist;
 	}
 
 	public void UpdateSoldierData(bool start)
 	{
 		int livingSoldierCount = SoldierStorage.GetLivingSoldierCount();
-		int num = SoldiersGlobalData.soldierCountInLevel[MenuProperties.nextLevel - 1];
-		int num2 = SoldierStorage.GetRectruitedSoldierCount() + 1;
+		int activeSoldierCount = SoldiersGlobalData.soldierCountInLevel[MenuProperties.nextLevel - 1];
+		int soldierId = SoldierStorage.GetRectruitedSoldierCount() + 1;
 		UnityEngine.Debug.Log(string.Concat(new object[]
 		{
 			"SquadLogic.UpdateSoldiersData(",
@@ -812,14 +812,14 @@ public class SquadLogic : MonoBehaviour
 			"){    soldierCountFromStorage=",
 			livingSoldierCount,
 			";    activeSoldiers=",
-			num,
+			activeSoldierCount,
 			";    soldierId=",
-			num2
+			soldierId
 		}));
-		SoldierStorage.activeSoldiers = new SoldierStorage.SoldierData[num];
-		if (num <= livingSoldierCount)
+		SoldierStorage.activeSoldiers = new SoldierStorage.SoldierData[activeSoldierCount];
+		if (activeSoldierCount <= livingSoldierCount)
 		{
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < activeSoldierCount; i++)
 			{
 				SoldierStorage.activeSoldiers[i] = SoldierStorage.GetLivingSoldier();
 			}
@@ -831,14 +831,14 @@ public class SquadLogic : MonoBehaviour
 			{
 				SoldierStorage.activeSoldiers[i] = SoldierStorage.GetLivingSoldier();
 			}
-			for (int j = 0; j < num - livingSoldierCount; j++)
+			for (int j = 0; j < activeSoldierCount - livingSoldierCount; j++)
 			{
 				SoldierStorage.SoldierData soldierData = new SoldierStorage.SoldierData();
 				soldierData.xp = SoldierStorage.GetRankXPValue(PlayerPurchasedStuff.GetRecruitLevel());
-				soldierData.name = NamePool.getName(num2 - 1);
-				soldierData.id = num2;
-				soldierData.faceId = (num2 - 1) % GameSettings.faceIdMax + 1;
-				num2++;
+				soldierData.name = NamePool.getName(soldierId - 1);
+				soldierData.id = soldierId;
+				soldierData.faceId = (soldierId - 1) % GameSettings.faceIdMax + 1;
+				soldierId++;
 				SoldierStorage.SetDataValuesRelatedToRank(ref soldierData);
 				SoldierStorage.activeSoldiers[i] = soldierData;
 				i++;
@@ -854,10 +854,10 @@ public class SquadLogic : MonoBehaviour
 		{
 			if (parent.GetChild(i).name != "BlobShadow")
 			{
-				Transform transform = parent.FindChild("Rank(Clone)");
-				if (transform != null && transform.renderer != null && transform.renderer.material != null)
+				Transform rankLabel = parent.FindChild("Rank(Clone)");
+				if (rankLabel != null && rankLabel.renderer != null && rankLabel.renderer.material != null)
 				{
-					UnityEngine.Object.Destroy(transform.renderer.material);
+					UnityEngine.Object.Destroy(rankLabel.renderer.material);
 				}
 				UnityEngine.Object.Destroy(parent.GetChild(i).gameObject);
 			}
@@ -898,16 +898,16 @@ public class SquadLogic : MonoBehaviour
 			this.randomIdleAnimationScript = this.randomIdleAnimation.transform.GetComponent<RandomIdleAnimation>();
 			this.randomIdleAnimationScript.ResetRandomIdles();
 		}
-		int num = 0;
+		int specialistCounter = 0;
 		this.HideShadow(this.soldiersParent1);
 		this.HideShadow(this.soldiersParent2);
 		this.HideShadow(this.soldiersParent3);
 		this.HideShadow(this.soldiersParent4);
-		SoldierStorage.SoldierData[] array = SoldierStorage.activeSoldiers;
+		SoldierStorage.SoldierData[] soldiers = SoldierStorage.activeSoldiers;
 		int totalSoldierCount = SoldierStorage.GetTotalSoldierCount();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < soldiers.Length; i++)
 		{
-			if (!array[i].isDead)
+			if (!soldiers[i].isDead)
 			{
 				switch (i)
 				{
@@ -925,111 +925,111 @@ public class SquadLogic : MonoBehaviour
 					break;
 				}
 				this.soldiersParent.GetChild(0).renderer.enabled = true;
-				Transform transform = (Transform)UnityEngine.Object.Instantiate(this.levelStartSoldier, this.soldiersParent.position, Quaternion.identity);
-				transform.transform.parent = this.soldiersParent;
-				transform.transform.RotateAroundLocal(new Vector3(0f, 1f, -0.06f), 3.14159274f);
-				transform.transform.localScale = this.soldierScale;
-				Material[] materials = transform.transform.FindChild("Cylinder002").renderer.materials;
+				Transform soldier = (Transform)UnityEngine.Object.Instantiate(this.levelStartSoldier, this.soldiersParent.position, Quaternion.identity);
+				soldier.transform.parent = this.soldiersParent;
+				soldier.transform.RotateAroundLocal(new Vector3(0f, 1f, -0.06f), Mathf.PI);
+				soldier.transform.localScale = this.soldierScale;
+				Material[] materials = soldier.transform.FindChild("Cylinder002").renderer.materials;
 				materials[0] = this.diffuseMaterials[0];
 				materials[1] = this.diffuseMaterials[1];
-				transform.transform.FindChild("Cylinder002").renderer.materials = materials;
-				transform.transform.FindChild("Cylinder002").renderer.materials[1].mainTexture = (Texture2D)Resources.Load("SoldierFace/soldier_face" + array[i].faceId, typeof(Texture2D));
-				int length = array[i].name.Length;
-				Transform transform2 = (Transform)UnityEngine.Object.Instantiate(this.rank, this.soldiersParent.position + new Vector3((float)length * -0.3f + 1.2f, 5.7f, 0f), this.rank.transform.rotation);
-				transform2.renderer.material.SetTexture("_MainTex", RankTextureFetcher.GetTexture(SoldierStorage.GetRank(array[i].xp), false));
-				transform2.parent = this.soldiersParent;
-				transform2.Translate(-transform2.GetComponentInChildren<SpriteText>().GetWidth(transform2.GetComponentInChildren<SpriteText>().Text) / 13.3f, 0f, 0f);
-				transform2.localPosition = new Vector3(transform2.localPosition.x, transform2.localPosition.y, -2f);
+				soldier.transform.FindChild("Cylinder002").renderer.materials = materials;
+				soldier.transform.FindChild("Cylinder002").renderer.materials[1].mainTexture = (Texture2D)Resources.Load("SoldierFace/soldier_face" + soldiers[i].faceId, typeof(Texture2D));
+				int nameLength = soldiers[i].name.Length;
+				Transform rankLabel = (Transform)UnityEngine.Object.Instantiate(this.rank, this.soldiersParent.position + new Vector3(nameLength * -0.3f + 1.2f, 5.7f, 0f), this.rank.transform.rotation);
+				rankLabel.renderer.material.SetTexture("_MainTex", RankTextureFetcher.GetTexture(SoldierStorage.GetRank(soldiers[i].xp), false));
+				rankLabel.parent = this.soldiersParent;
+				rankLabel.Translate(-rankLabel.GetComponentInChildren<SpriteText>().GetWidth(rankLabel.GetComponentInChildren<SpriteText>().Text) / 13.3f, 0f, 0f);
+				rankLabel.localPosition = new Vector3(rankLabel.localPosition.x, rankLabel.localPosition.y, -2f);
 				if (!MenuProperties.isSingleMission && !MenuProperties.isNextMissionTutorial)
 				{
-					transform2.GetComponentInChildren<SpriteText>().Text = array[i].name;
+					rankLabel.GetComponentInChildren<SpriteText>().Text = soldiers[i].name;
 				}
 				else
 				{
-					transform2.GetComponentInChildren<SpriteText>().Text = string.Empty;
+					rankLabel.GetComponentInChildren<SpriteText>().Text = string.Empty;
 				}
-				foreach (AnimationState animationState in transform.transform.animation)
+				foreach (AnimationState animationState in soldier.transform.animation)
 				{
 					animationState.speed = UnityEngine.Random.Range(0.4f, 1f);
 				}
 				if (this.randomIdleAnimationScript != null)
 				{
-					this.randomIdleAnimationScript.AddSoldier(transform);
+					this.randomIdleAnimationScript.AddSoldier(soldier);
 				}
 			}
 		}
 		this.soldiersParent = this.soldiersParent4;
 		if (MenuProperties.nextLevel != 4 && MenuProperties.nextLevel != 12 && MenuProperties.nextLevel != 29)
 		{
-			int itemCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.deltaForce);
-			if (itemCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].isUse)
+			int deltaForceCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.deltaForce);
+			if (deltaForceCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].isUse)
 			{
-				Transform transform3 = this.CreateSpecialist(this.deltaForce, this.soldiersParent, totalSoldierCount, 1.2f, ref num);
-				Material[] materials2 = transform3.transform.FindChild("Cylinder002").renderer.materials;
-				materials2[0] = this.diffuseMaterials[2];
-				transform3.transform.FindChild("Cylinder002").renderer.materials = materials2;
+				Transform specialist = this.CreateSpecialist(this.deltaForce, this.soldiersParent, totalSoldierCount, 1.2f, ref specialistCounter);
+				Material[] materials = specialist.transform.FindChild("Cylinder002").renderer.materials;
+				materials[0] = this.diffuseMaterials[2];
+				specialist.transform.FindChild("Cylinder002").renderer.materials = materials;
 			}
-			int itemCount2 = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.machineGunner);
-			if (itemCount2 > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].isUse)
+			int machineGunnerCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.machineGunner);
+			if (machineGunnerCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].isUse)
 			{
-				Transform transform4 = this.CreateSpecialist(this.machineGunner, this.soldiersParent, totalSoldierCount, 1f, ref num);
-				Material[] materials3 = transform4.transform.FindChild("Cylinder002").renderer.materials;
-				materials3[0] = this.diffuseMaterials[8];
-				transform4.transform.FindChild("Cylinder002").renderer.materials = materials3;
-				materials3 = transform4.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/Box001").renderer.materials;
-				materials3[0] = this.diffuseMaterials[7];
-				transform4.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/Box001").renderer.materials = materials3;
+				Transform specialist = this.CreateSpecialist(this.machineGunner, this.soldiersParent, totalSoldierCount, 1f, ref specialistCounter);
+				Material[] materials = specialist.transform.FindChild("Cylinder002").renderer.materials;
+				materials[0] = this.diffuseMaterials[8];
+				specialist.transform.FindChild("Cylinder002").renderer.materials = materials;
+				materials = specialist.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/Box001").renderer.materials;
+				materials[0] = this.diffuseMaterials[7];
+				specialist.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/Box001").renderer.materials = materials;
 			}
-			int itemCount3 = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.gatlingGunner);
-			if (itemCount3 > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].isUse)
+			int gatlingGunnerCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.gatlingGunner);
+			if (gatlingGunnerCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].isUse)
 			{
-				Transform transform5 = this.CreateSpecialist(this.gatlingGunner, this.soldiersParent, totalSoldierCount, 1f, ref num);
-				Vector3 localPosition = transform5.localPosition;
-				Vector3 eulerAngles = transform5.localRotation.eulerAngles;
+				Transform specialist = this.CreateSpecialist(this.gatlingGunner, this.soldiersParent, totalSoldierCount, 1f, ref specialistCounter);
+				Vector3 localPosition = specialist.localPosition;
+				Vector3 eulerAngles = specialist.localRotation.eulerAngles;
 				localPosition.y = 0.2223251f;
 				eulerAngles.x = 0f;
-				transform5.localRotation = Quaternion.Euler(eulerAngles);
-				transform5.localPosition = localPosition;
-				Material[] materials4 = transform5.transform.FindChild("Cylinder002").renderer.materials;
-				materials4[0] = this.diffuseMaterials[10];
-				transform5.transform.FindChild("Cylinder002").renderer.materials = materials4;
-				materials4 = transform5.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/gatling_gun").renderer.materials;
-				materials4[0] = this.diffuseMaterials[9];
-				transform5.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/gatling_gun").renderer.materials = materials4;
+				specialist.localRotation = Quaternion.Euler(eulerAngles);
+				specialist.localPosition = localPosition;
+				Material[] materials = specialist.transform.FindChild("Cylinder002").renderer.materials;
+				materials[0] = this.diffuseMaterials[10];
+				specialist.transform.FindChild("Cylinder002").renderer.materials = materials;
+				materials = specialist.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/gatling_gun").renderer.materials;
+				materials[0] = this.diffuseMaterials[9];
+				specialist.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/gatling_gun").renderer.materials = materials;
 			}
-			int itemCount4 = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.medic);
-			if (itemCount4 > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].isUse)
+			int medicCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.medic);
+			if (medicCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].isUse)
 			{
-				Transform transform6 = this.CreateSpecialist(this.medic, this.soldiersParent, totalSoldierCount, 1f, ref num);
-				Material[] materials5 = transform6.transform.FindChild("Cylinder002").renderer.materials;
-				materials5[0] = this.diffuseMaterials[3];
-				transform6.transform.FindChild("Cylinder002").renderer.materials = materials5;
+				Transform specialist = this.CreateSpecialist(this.medic, this.soldiersParent, totalSoldierCount, 1f, ref specialistCounter);
+				Material[] materials = specialist.transform.FindChild("Cylinder002").renderer.materials;
+				materials[0] = this.diffuseMaterials[3];
+				specialist.transform.FindChild("Cylinder002").renderer.materials = materials;
 			}
-			int itemCount5 = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.airborne);
-			if (itemCount5 > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].isUse)
+			int airborneCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.airborne);
+			if (airborneCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].isUse)
 			{
-				Transform transform7 = this.CreateSpecialist(this.airborne, this.soldiersParent, totalSoldierCount, 1f, ref num);
-				Material[] materials6 = transform7.transform.FindChild("Cylinder002").renderer.materials;
-				materials6[0] = this.diffuseMaterials[4];
-				transform7.transform.FindChild("Cylinder002").renderer.materials = materials6;
+				Transform specialist = this.CreateSpecialist(this.airborne, this.soldiersParent, totalSoldierCount, 1f, ref specialistCounter);
+				Material[] materials = specialist.transform.FindChild("Cylinder002").renderer.materials;
+				materials[0] = this.diffuseMaterials[4];
+				specialist.transform.FindChild("Cylinder002").renderer.materials = materials;
 			}
-			int itemCount6 = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.grenadier);
-			if (itemCount6 > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].isUse)
+			int grenadierCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.grenadier);
+			if (grenadierCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].isUse)
 			{
-				Transform transform8 = this.CreateSpecialist(this.grenadier, this.soldiersParent, totalSoldierCount, 1f, ref num);
-				Material[] materials7 = transform8.transform.FindChild("Cylinder002").renderer.materials;
-				materials7[0] = this.diffuseMaterials[0];
-				materials7[1] = this.diffuseMaterials[1];
-				transform8.transform.FindChild("Cylinder002").renderer.materials = materials7;
+				Transform specialist = this.CreateSpecialist(this.grenadier, this.soldiersParent, totalSoldierCount, 1f, ref specialistCounter);
+				Material[] materials = specialist.transform.FindChild("Cylinder002").renderer.materials;
+				materials[0] = this.diffuseMaterials[0];
+				materials[1] = this.diffuseMaterials[1];
+				specialist.transform.FindChild("Cylinder002").renderer.materials = materials;
 			}
-			int itemCount7 = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.flamer);
-			if (itemCount7 > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].isUse)
+			int flamerCount = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.flamer);
+			if (flamerCount > 0 && SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].isUse)
 			{
-				Transform transform9 = this.CreateSpecialist(this.flamer, this.soldiersParent, totalSoldierCount, 1f, ref num);
-				Material[] materials8 = transform9.transform.FindChild("Cylinder002").renderer.materials;
-				materials8[0] = this.diffuseMaterials[5];
-				transform9.transform.FindChild("Cylinder002").renderer.materials = materials8;
-				transform9.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/Box003").renderer.materials = materials8;
+				Transform specialist = this.CreateSpecialist(this.flamer, this.soldiersParent, totalSoldierCount, 1f, ref specialistCounter);
+				Material[] materials = specialist.transform.FindChild("Cylinder002").renderer.materials;
+				materials[0] = this.diffuseMaterials[5];
+				specialist.transform.FindChild("Cylinder002").renderer.materials = materials;
+				specialist.transform.Find("root_bone/spine_bone/right_arm1_bone/right_arm2_bone/right_arm3_bone/Box003").renderer.materials = materials;
 			}
 		}
 		if (this.randomIdleAnimationScript != null)
