@@ -774,16 +774,16 @@ public class InGameButtonsNew : MonoBehaviour
 		return buttonRect;
 	}
 
-	private Rect CalculateSpecialWeaponCancelZone(Transform grenadebutton, Transform airstrikebutton)
+	private Rect CalculateSpecialWeaponCancelZone(Transform topLeftButton, Transform bottomRightButton)
 	{
-		Vector3 topLeft_old = grenadebutton.GetComponent<UIActionBtn>().TopLeft;
+		Vector3 topLeft_old = topLeftButton.GetComponent<UIActionBtn>().TopLeft;
 		// convert from local coordinates to world coordinateds of the gui camera
-		Vector3 topLeft_world = grenadebutton.GetComponent<UIActionBtn>().renderCamera.WorldToScreenPoint(grenadebutton.TransformPoint(topLeft_old));
+		Vector3 topLeft_world = topLeftButton.GetComponent<UIActionBtn>().renderCamera.WorldToScreenPoint(topLeftButton.TransformPoint(topLeft_old));
 		Vector2 topLeft = new Vector2(topLeft_world.x, topLeft_world.y);
 		
-		Vector3 bottomRight_old = airstrikebutton.GetComponent<UIActionBtn>().BottomRight;
+		Vector3 bottomRight_old = bottomRightButton.GetComponent<UIActionBtn>().BottomRight;
 		// convert from local coordinates to world coordinateds of the gui camera
-		Vector3 bottomRight_world = airstrikebutton.GetComponent<UIActionBtn>().renderCamera.WorldToScreenPoint(airstrikebutton.TransformPoint(bottomRight_old));
+		Vector3 bottomRight_world = bottomRightButton.GetComponent<UIActionBtn>().renderCamera.WorldToScreenPoint(bottomRightButton.TransformPoint(bottomRight_old));
 		Vector2 bottomRight = new Vector2(bottomRight_world.x, bottomRight_world.y);
 		
 		Rect buttonRect = new Rect(topLeft.x, bottomRight.y - 30, Mathf.Abs(topLeft.x - bottomRight.x) + 60, Mathf.Abs(topLeft.y - bottomRight.y) + 30);
@@ -1071,9 +1071,9 @@ public class InGameButtonsNew : MonoBehaviour
 	}
 	
 	bool initQuickBuyButton() {
-		GameObject gObj = GameObject.FindGameObjectWithTag( "Features" ) ;
-		if ( gObj != null ) {
-				paraHandle = gObj.GetComponent<Paratroopers>() ;
+		GameObject featureHandle = GameObject.FindGameObjectWithTag( "Features" ) ;
+		if ( featureHandle != null ) {
+				paraHandle = featureHandle.GetComponent<Paratroopers>() ;
 			if ( MenuProperties.isCarMission() ) {
 				if (MedikitButton != null) {
 					MedikitButton.gameObject.SetActive( false ) ;
@@ -1109,12 +1109,12 @@ public class InGameButtonsNew : MonoBehaviour
 			return ;
 		}
 		
-		GameObject[] soldierObj = GameObject.FindGameObjectsWithTag( "Soldier" ) ;
+		GameObject[] soldiers = GameObject.FindGameObjectsWithTag( "Soldier" ) ;
 		bool showButton = false ;
 		if( ! bHideAllButton ) {
 			int soldierCount = 0 ;
-			for( int i = 0 ; i < soldierObj.Length ; i++ ) {
-				if( soldierObj[i].GetComponent<CharacterBase>() != null && !soldierObj[i].GetComponent<CharacterBase>().isDead ) {
+			for( int i = 0 ; i < soldiers.Length ; i++ ) {
+				if( soldiers[i].GetComponent<CharacterBase>() != null && !soldiers[i].GetComponent<CharacterBase>().isDead ) {
 					soldierCount++;
 				}
 			}
@@ -1177,13 +1177,13 @@ public class InGameButtonsNew : MonoBehaviour
 		if ( ParatrooperCurrent < 5 ) {
 			int  levelindex = MenuProperties.nextLevel;
 			int  stars = LevelStatics.GetLevelStars();
-			string sceneName = string.Empty + ShopInventory.GetItem(ItemBase.ItemName.Paratrooper).GetPrice().cpPrice + "|0|" + (levelindex * 10 + stars);
+			string statParam = string.Empty + ShopInventory.GetItem(ItemBase.ItemName.Paratrooper).GetPrice().cpPrice + "|0|" + (levelindex * 10 + stars);
 			if ( ! BuyParatrooper( 1 ) ) {
-				ShopInventory.setRebuyItem( ItemBase.ItemName.Paratrooper, this, "QuickBuyParatrooperCall", sceneName, true, 1 ) ;
+				ShopInventory.setRebuyItem( ItemBase.ItemName.Paratrooper, this, "QuickBuyParatrooperCall", statParam, true, 1 ) ;
 			} else {
 				ShopInventory.resetRebuy() ;
 				// statistic add item buy
-				Statistics.sendSuc(Statistics.Event_MainID_BtnClick, ItemBase.ItemName.Paratrooper.ToString(), sceneName);
+				Statistics.sendSuc(Statistics.Event_MainID_BtnClick, ItemBase.ItemName.Paratrooper.ToString(), statParam);
 				
 				// Talking Data
 				if (MM.useTalkingdata ())
@@ -1208,8 +1208,8 @@ public class InGameButtonsNew : MonoBehaviour
 			Debug.Log(ParatrooperTotal+" QuickBuyParatrooper() :: 开始降落伞兵");
 			paraHandle.CallParatrooper(yIncreaseFactor);
 			if ( GameObject.FindGameObjectWithTag( "LevelEnd" ) ) {
-				LevelEndCheck script  = GameObject.FindGameObjectWithTag( "LevelEnd" ).GetComponent<LevelEndCheck>() ;
-				script.AddInGameBoughtToFlurry( ItemBase.ItemName.Paratrooper.ToString().ToUpper() );
+				LevelEndCheck levelEndCheck  = GameObject.FindGameObjectWithTag( "LevelEnd" ).GetComponent<LevelEndCheck>() ;
+				levelEndCheck.AddInGameBoughtToFlurry( ItemBase.ItemName.Paratrooper.ToString().ToUpper() );
 			} else {
 				Debug.LogError( "Not Found \" LevelEnd \"");
 			}
@@ -1385,13 +1385,13 @@ public class InGameButtonsNew : MonoBehaviour
 	}
 	
 	public void PlayBtnAnimation(int index, bool play) {
-		int num = 0;
+		int ammoCount = 0;
 		
 		switch (index) {
 		case 1:
-			num =  PlayerInventory.GetAmount (ItemBase.ItemName.Grenade) + PlayerInventory.GetAmount (ItemBase.ItemName.Grenade_Temp);
+			ammoCount =  PlayerInventory.GetAmount (ItemBase.ItemName.Grenade) + PlayerInventory.GetAmount (ItemBase.ItemName.Grenade_Temp);
 			if (play) {
-				if (num > 0) {
+				if (ammoCount > 0) {
 					grenadeButton.FindChild("Hint").gameObject.SetActive(true);
 				} else {
 					grenadeButton.FindChild("WarningFlicker").gameObject.SetActive(true);
@@ -1401,9 +1401,9 @@ public class InGameButtonsNew : MonoBehaviour
 			}
 			break;
 		case 2:
-			num =  PlayerInventory.GetAmount (ItemBase.ItemName.Bazooka) + PlayerInventory.GetAmount (ItemBase.ItemName.Bazooka_Temp);
+			ammoCount =  PlayerInventory.GetAmount (ItemBase.ItemName.Bazooka) + PlayerInventory.GetAmount (ItemBase.ItemName.Bazooka_Temp);
 			if (play) {
-				if (num > 0) {
+				if (ammoCount > 0) {
 					bazookaButton.FindChild("Hint").gameObject.SetActive(true);
 				} else {
 					bazookaButton.FindChild("WarningFlicker").gameObject.SetActive(true);
@@ -1413,9 +1413,9 @@ public class InGameButtonsNew : MonoBehaviour
 			}
 			break;
 		case 3:
-			num =  PlayerInventory.GetAmount (ItemBase.ItemName.AirStrike) + PlayerInventory.GetAmount (ItemBase.ItemName.AirStrike_Temp);
+			ammoCount =  PlayerInventory.GetAmount (ItemBase.ItemName.AirStrike) + PlayerInventory.GetAmount (ItemBase.ItemName.AirStrike_Temp);
 			if (play) {
-				if (num > 0) {
+				if (ammoCount > 0) {
 					airstrikeButton.FindChild("Hint").gameObject.SetActive(true);
 				} else {
 					airstrikeButton.FindChild("WarningFlicker").gameObject.SetActive(true);

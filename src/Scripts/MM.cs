@@ -433,8 +433,8 @@ public class MM : MonoBehaviour
 		{
 			if (GameObject.Find("AndroidToU3DMsg") == null)
 			{
-				GameObject ogj = new GameObject("AndroidToU3DMsg");
-				ogj.AddComponent<AndroidToU3DUIMsgCtrl>();
+				GameObject msgReceiver = new GameObject("AndroidToU3DMsg");
+				msgReceiver.AddComponent<AndroidToU3DUIMsgCtrl>();
 			}
 				
 				
