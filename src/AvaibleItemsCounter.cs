@@ -28,54 +28,54 @@ public class AvaibleItemsCounter : MonoBehaviour {
     //获得specialist的数量，用来决定light是否开启
     public int CalculateSpecialists()
     {
-        int specialistTemp = 0;
+        int specialistCount = 0;
 
         for (int i = 0; i < specialistList.Length; i++)
         {
             if (SpecialistsLogic.IsSpecialistAvailable(specialistList[i]))
             {
-                ShopItem temp = ShopInventory.GetItem(SpecialistsLogic.GetShopItem(specialistList[i]));
-                if (temp.CanPlayerAfford(CommandPoints.GetCommandPoints(), DogTags.GetDogTags()))
+                ShopItem specialist = ShopInventory.GetItem(SpecialistsLogic.GetShopItem(specialistList[i]));
+                if (specialist.CanPlayerAfford(CommandPoints.GetCommandPoints(), DogTags.GetDogTags()))
                 {
-                    specialistTemp++;
+                    specialistCount++;
                 }
             }
         }
-        return specialistTemp;
+        return specialistCount;
     }
     
     public int CalculateUniforms()
     {
-        int uniformTemp = 0;
+        int uniformCount = 0;
 
         foreach(ShopItem uniform in ShopInventory.GetItemsOfCategory(ItemBase.ItemCategory.Uniforms))
         {
             if (!ShopInventory.IsItemBought(uniform.GetItemName()) && uniform.CanPlayerAfford(CommandPoints.GetCommandPoints(), DogTags.GetDogTags()))
             {
-                uniformTemp++;
+                uniformCount++;
             }
         }
-        return uniformTemp;
+        return uniformCount;
     }
 		
     public int CalculateUpgrades()
     {
-        int upgradeTemp = 0;
+        int upgradeCount = 0;
 
         for (int j = 7, i = 1; i < j+1; i++)
 		{
 			PlayerUpgrades.Type upgradeType = (PlayerUpgrades.Type)i;
-			int currentlevelList = PlayerUpgrades.GetLevel(upgradeType);
-			ShopItem temp = ShopInventory.GetItem(PlayerUpgrades.GetItemBase(upgradeType, currentlevelList));
+			int currentLevel = PlayerUpgrades.GetLevel(upgradeType);
+			ShopItem upgrade = ShopInventory.GetItem(PlayerUpgrades.GetItemBase(upgradeType, currentLevel));
 
-            if (!ShopInventory.IsItemBought(temp.GetItemName()) && currentlevelList < 5 && temp.CanPlayerAfford(CommandPoints.GetCommandPoints(), DogTags.GetDogTags()))
+            if (!ShopInventory.IsItemBought(upgrade.GetItemName()) && currentLevel < 5 && upgrade.CanPlayerAfford(CommandPoints.GetCommandPoints(), DogTags.GetDogTags()))
             {
-                upgradeTemp++;
+                upgradeCount++;
             }
 
 
 		}
-        return upgradeTemp;
+        return upgradeCount;
     }
     
     

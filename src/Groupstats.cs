@@ -17,7 +17,7 @@ public class Groupstats : MonoBehaviour
 	
 	private CalcMaxProperties calc;
 	
-	public PlayerPurchasedStuff.ItemType selectedItem = 0;
+	public PlayerPurchasedStuff.ItemType selectedItem = PlayerPurchasedStuff.ItemType.none;
 	
 	// Use this for initialization
 	void Start () 

@@ -428,13 +428,13 @@ public class AndroidToU3DUIMsgCtrl : MonoBehaviour
         }
     }
 
-    void OnGetChannelTag(string time)
+    void OnGetChannelTag(string channelTag)
     {
-        if (time == null || time == string.Empty)
+        if (channelTag == null || channelTag == string.Empty)
         {
             ChannelTag = "true";
         }
-        else { ChannelTag = time; }
+        else { ChannelTag = channelTag; }
     }
 
     void OnGetAllActivityType(string str)

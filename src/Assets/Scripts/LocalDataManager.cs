@@ -5,14 +5,14 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 
 public class LocalDataManager {
-    public static void saveData<T>(T type,string key=null) {
-        byte[] _Bytes = ToBytes<T>(type);
-        string _sKey = BytesToString(_Bytes);
-        _sKey = UnityEngine.WWW.EscapeURL(_sKey);
+    public static void saveData<T>(T value,string key=null) {
+        byte[] _Bytes = ToBytes<T>(value);
+        string _data = BytesToString(_Bytes);
+        _data = UnityEngine.WWW.EscapeURL(_data);
 		if (key == null) {
 			key = typeof(T).ToString ();
 		}
-        PlayerPrefs.SetString(key, _sKey);
+        PlayerPrefs.SetString(key, _data);
     }
 
     public static T readData<T>(string key=null) {
@@ -23,8 +23,7 @@ public class LocalDataManager {
         _data = UnityEngine.WWW.UnEscapeURL(_data);
         if (_data == null) { return default(T); }
         byte[] _bytes = StringToBytes(_data);
-        T data = BytesTo<T>(_bytes);
-        return data;
+        return BytesTo<T>(_bytes);
     }
 
     static string GenerateMd5(byte[] file) {
@@ -38,10 +37,10 @@ public class LocalDataManager {
     }
 
 
-    public static byte[] ToBytes<T>(T type) {
+    public static byte[] ToBytes<T>(T value) {
         BinaryFormatter _Formatter = new BinaryFormatter();
         MemoryStream _Stream = new MemoryStream();
-        _Formatter.Serialize(_Stream, type);
+        _Formatter.Serialize(_Stream, value);
         return _Stream.GetBuffer();
     }
 
@@ -61,8 +60,7 @@ public class LocalDataManager {
     }
 
     public static string BytesToString(byte[] mbyte) {
-        string sout = Convert.ToBase64String(mbyte);
-        return sout;
+        return Convert.ToBase64String(mbyte);
     }
 
     public static byte[] StringToBytes(string str) {

@@ -204,7 +204,7 @@ public class MapSlider : MonoBehaviour
         {
             time = 0.0f;
         }
-        iTween.MoveTo( slideGroup.gameObject, iTween.Hash( "x", (float)x,"easeType","easeOutCubic", "time", time,"isLocal",true ));
+        iTween.MoveTo( slideGroup.gameObject, iTween.Hash( "x", x,"easeType","easeOutCubic", "time", time,"isLocal",true ));
     }
 
     public void ChangeSlideForce(int slide)

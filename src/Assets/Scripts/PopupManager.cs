@@ -75,13 +75,13 @@ public class PopupManager : MonoBehaviour {
     {
         if(!InstanceObj)
         {
-            Vector3 vector = new Vector3(0, 3, -1450);
+            Vector3 spawnPosition = new Vector3(0, 3, -1450);
 	  
 	    	if (Application.loadedLevelName.Equals(GameSettings.mainMenuSceneName))
 	    	{
-	    		vector = new Vector3(0, 3, 5);
+	    		spawnPosition = new Vector3(0, 3, 5);
 	    	}
-            InstanceObj = Instantiate(Resources.Load("PropsItemBuy") as GameObject, vector, Quaternion.identity) as GameObject;
+            InstanceObj = Instantiate(Resources.Load("PropsItemBuy") as GameObject, spawnPosition, Quaternion.identity) as GameObject;
             if (InstanceObj)
                 InstanceObj.GetComponent<PopupManager>().Show(icon, depict, method);
         }

@@ -156,19 +156,19 @@ public class RechargeList : MonoBehaviour
         {
             string[] info = redata.Split('&');
  
-            Rankinfo non = new Rankinfo();
+            Rankinfo entry = new Rankinfo();
 
-            non.order = info[0];
-            non.ID = info[1];
-            non.money = info[2];
+            entry.order = info[0];
+            entry.ID = info[1];
+            entry.money = info[2];
             if (type == 10)
             {
-                SelfRankDay = non;
+                SelfRankDay = entry;
 
             }
             else if (type == 11)
             {
-                SelfRankAll = non;
+                SelfRankAll = entry;
             }
         }
         
@@ -187,18 +187,18 @@ public class RechargeList : MonoBehaviour
             for (int i = 0; i < infos.Length; i++)
             {
                 string[] info = infos[i].Split('&');
-                Rankinfo non = new Rankinfo();
-                non.ID = info[0];
-                non.money = info[1];
+                Rankinfo entry = new Rankinfo();
+                entry.ID = info[0];
+                entry.money = info[1];
                 if (type == 8)
                 {
-                    RankToptenDay[i] = non;
+                    RankToptenDay[i] = entry;
                     Debug.LogError("RankToptenDay:" + RankToptenDay[i].ID);
 
                 }
                 else if (type == 9)
                 {
-                    RankToptenAll[i] = non;
+                    RankToptenAll[i] = entry;
                     Debug.LogError("RankToptenAll:" + RankToptenAll[i].ID);
                 }
             }

@@ -285,9 +285,9 @@ public class EventDlgLogic : MonoBehaviour
     }
     public void SevenPlusAward()
     {
-        int magic;
-        magic = UnityEngine.Random.Range(1, 279);
-        if (magic >= 1 && magic <= 4)
+        int roll;
+        roll = UnityEngine.Random.Range(1, 279);
+        if (roll >= 1 && roll <= 4)
         {
             DogTags.AddDogTags(GameSettings.LoginPrize);
             DogTags.AddPermanentDogTags(GameSettings.LoginPrize);
@@ -297,28 +297,28 @@ public class EventDlgLogic : MonoBehaviour
                 TDGAVirtualCurrency.OnReward(GameSettings.LoginPrize, "签到奖励");
             }
         }
-        else if (magic >= 5 && magic <= 31)
+        else if (roll >= 5 && roll <= 31)
         {
             PlayerInventory.AddAmount(ItemBase.ItemName.AirStrike, 1);
             PopupFactory.CreateCustomPopupAward(PopupController.PopupImage.AirStrikeAward, TextManager.GetText("GETAWARD_TITLE"), "  X1", PopupCall);
         }
-        else if (magic >= 32 && magic <= 71)
+        else if (roll >= 32 && roll <= 71)
         {
             PlayerInventory.AddAmount(ItemBase.ItemName.Bazooka, 1);
             PopupFactory.CreateCustomPopupAward(PopupController.PopupImage.BazookaAward, TextManager.GetText("GETAWARD_TITLE"), "  X1", PopupCall);
         }
-        else if (magic >= 72 && magic <= 111)
+        else if (roll >= 72 && roll <= 111)
         {
             CommandPoints.AddCommandPoints(3000);
             CommandPoints.AddPermanentCommandPoints(3000);		
             PopupFactory.CreateCustomPopupAward(PopupController.PopupImage.CommandPointAward, TextManager.GetText("GETAWARD_TITLE"), "X3000", PopupCall);
         }
-        else if (magic >= 112 && magic <= 178)
+        else if (roll >= 112 && roll <= 178)
         {
             PlayerInventory.AddAmount(ItemBase.ItemName.Grenade, 2);
             PopupFactory.CreateCustomPopupAward(PopupController.PopupImage.GrenadeAward, TextManager.GetText("GETAWARD_TITLE"), "  X2", PopupCall);
         }
-        else if (magic >= 179 && magic <= 278)
+        else if (roll >= 179 && roll <= 278)
         {
             CommandPoints.AddCommandPoints(2000);
             CommandPoints.AddPermanentCommandPoints(2000);

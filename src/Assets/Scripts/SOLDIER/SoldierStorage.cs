@@ -53,9 +53,9 @@ public static class SoldierStorage
 		{
 			hp[i] = 100;
 		}
-		foreach (string text in new string[] { GameSettings.defaultHpRelatedToLevel, GameSettings.hpRelatedToLevel })
+		foreach (string table in new string[] { GameSettings.defaultHpRelatedToLevel, GameSettings.hpRelatedToLevel })
 		{
-			foreach (string entry in (text ?? string.Empty).Split('|'))
+			foreach (string entry in (table ?? string.Empty).Split('|'))
 			{
 				string[] values = entry.Split('#');
 				int rank, value;
@@ -144,13 +144,13 @@ public static class SoldierStorage
 
 	internal static string Serialize(bool active)
 	{
-		StringBuilder text = new StringBuilder();
+		StringBuilder builder = new StringBuilder();
 		IList<SoldierData> soldiers = active ? (IList<SoldierData>)activeSoldiers : livingSoldiers;
-		foreach (SoldierData s in soldiers)
+		foreach (SoldierData soldier in soldiers)
 		{
-			text.Append(s.xp).Append(',').Append(s.id).Append(',').Append(s.faceId).Append(',').Append(s.isDead ? 1 : 0).Append(',').Append(s.hp).Append(',').Append(s.name).Append(';');
+			builder.Append(soldier.xp).Append(',').Append(soldier.id).Append(',').Append(soldier.faceId).Append(',').Append(soldier.isDead ? 1 : 0).Append(',').Append(soldier.hp).Append(',').Append(soldier.name).Append(';');
 		}
-		return text.ToString();
+		return builder.ToString();
 	}
 
 	internal static void Deserialize(string living, string active, int recruited)
@@ -160,18 +160,18 @@ public static class SoldierStorage
 		recruitedCount = recruited;
 	}
 
-	private static List<SoldierData> Parse(string text)
+	private static List<SoldierData> Parse(string serialized)
 	{
 		List<SoldierData> list = new List<SoldierData>();
-		foreach (string entry in (text ?? string.Empty).Split(';'))
+		foreach (string entry in (serialized ?? string.Empty).Split(';'))
 		{
-			string[] v = entry.Split(new char[] { ',' }, 6);
-			SoldierData s = new SoldierData();
-			if (v.Length == 6 && int.TryParse(v[0], out s.xp) && int.TryParse(v[1], out s.id) && int.TryParse(v[2], out s.faceId) && int.TryParse(v[4], out s.hp))
+			string[] values = entry.Split(new char[] { ',' }, 6);
+			SoldierData soldier = new SoldierData();
+			if (values.Length == 6 && int.TryParse(values[0], out soldier.xp) && int.TryParse(values[1], out soldier.id) && int.TryParse(values[2], out soldier.faceId) && int.TryParse(values[4], out soldier.hp))
 			{
-				s.isDead = v[3] == "1";
-				s.name = v[5];
-				list.Add(s);
+				soldier.isDead = values[3] == "1";
+				soldier.name = values[5];
+				list.Add(soldier);
 			}
 		}
 		return list;
