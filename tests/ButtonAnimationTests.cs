@@ -89,16 +89,16 @@ public class ButtonAnimationTests : GameTest
 	[Fact]
 	public void ScaleAnimAndScalePlanePingPongTowardsTheirScale()
 	{
-		Transform a = new GameObject("Arrow").AddComponent<ScaleAnim>().transform;
-		Transform p = new GameObject("Plane").AddComponent<ScalePlane>().transform;
+		Transform arrow = new GameObject("Arrow").AddComponent<ScaleAnim>().transform;
+		Transform plane = new GameObject("Plane").AddComponent<ScalePlane>().transform;
 		Engine.Run(0.22f);
-		Near(Vector3.one * 0.35f, a.localScale);
+		Near(Vector3.one * 0.35f, arrow.localScale);
 		Engine.Run(0.22f);
-		Near(Vector3.one, a.localScale);
+		Near(Vector3.one, arrow.localScale);
 		Engine.Run(0.6f);
-		Near(Vector3.one * 0.6f, p.localScale);
+		Near(Vector3.one * 0.6f, plane.localScale);
 		Engine.Run(1.02f);
-		Near(Vector3.one, p.localScale);
+		Near(Vector3.one, plane.localScale);
 	}
 
 	[Fact]

@@ -16,35 +16,35 @@ public class InGameButtonsTests : GameTest
 		soldier = new GameObject("Soldier") { tag = "Soldier" };
 		soldier.AddComponent<CharacterBase>();
 		cam.AddComponent<CameraFollowTarget>().target = soldier.transform;
-		GameObject f = new GameObject("Features") { tag = "Features" };
-		f.AddComponent<SoldierShoot>(); f.AddComponent<SoldierMove>(); f.AddComponent<Paratroopers>();
+		GameObject features = new GameObject("Features") { tag = "Features" };
+		features.AddComponent<SoldierShoot>(); features.AddComponent<SoldierMove>(); features.AddComponent<Paratroopers>();
 		new GameObject("LevelEnd") { tag = "LevelEnd" }.AddComponent<LevelEndCheck>();
 		gui = new GameObject("GuiCamera").AddComponent<Camera>();
 		root = new GameObject(zombie ? "ZombieGameButtonsNew(Clone)" : "InGameButtonsNew(Clone)") { tag = "InGameButtons" };
 		b = root.AddComponent<InGameButtonsNew>();
-		foreach (string p in new[] { "grenade", "bazooka", "airstrike" })
+		foreach (string ammo in new[] { "grenade", "bazooka", "airstrike" })
 		{
-			Transform btn = Btn(p);
+			Transform btn = Btn(ammo);
 			Add<SpriteText>(btn.gameObject, "TextPlus");
 			Child(btn.gameObject, "Hint").SetActive(false);
 			Child(btn.gameObject, "WarningFlicker").SetActive(false);
-			Set(p + "Button", btn);
-			Set(p + "AmmoAmount", Add<SpriteText>(btn.gameObject, "Amount").transform);
-			Set(p + "AmmoAmountTemp", Add<SpriteText>(btn.gameObject, "Temp").transform);
-			Set(p + "AmmoSquare", Add<Renderer>(btn.gameObject, "Square").transform);
+			Set(ammo + "Button", btn);
+			Set(ammo + "AmmoAmount", Add<SpriteText>(btn.gameObject, "Amount").transform);
+			Set(ammo + "AmmoAmountTemp", Add<SpriteText>(btn.gameObject, "Temp").transform);
+			Set(ammo + "AmmoSquare", Add<Renderer>(btn.gameObject, "Square").transform);
 			Child(btn.gameObject, "Price/Medalicon"); Child(btn.gameObject, "Price/ItemPrice");
-			Set(p + "AmmoPrice", Add<SpriteText>(btn.gameObject, "Price/Text").transform);
+			Set(ammo + "AmmoPrice", Add<SpriteText>(btn.gameObject, "Price/Text").transform);
 		}
 		b.hqButton = Btn("Hq"); b.mapButton = Btn("Map"); b.zombiePauseButton = Btn("ZombiePause");
 		b.MedikitButton = Btn("Medikit"); b.SpeedBoostButton = Btn("SpeedBoost");
 		b.ParatrooperButton = Btn("QuickBuyButton/ParatrooperButton"); b.ParatrooperButton_Zombie = Btn("ParatrooperZombie");
-		foreach (string p in new[] { "Medikit", "SpeedBoost", "QuickBuyButton/ParatrooperButton" }) Add<SpriteText>(root, p + "/Price");
+		foreach (string path in new[] { "Medikit", "SpeedBoost", "QuickBuyButton/ParatrooperButton" }) Add<SpriteText>(root, path + "/Price");
 		b.ParatrooperNumber = Add<SpriteText>(root, "QuickBuyButton/ParatrooperButton/ParatrooperNumber");
 		b.commandPointsArea = Child(root, "CpArea").transform;
 		b.pauseMenu = Add<InGameMenuNew>(root, "PauseMenu").transform;
 		b.mapMenu = Add<InGameMapMenu>(root, "MapMenu").transform;
 		Add<ZombiePauseMenuNew>(root, "ZombiPauseMenu");
-		foreach (string m in new[] { "PauseMenu", "MapMenu", "ZombiPauseMenu" }) Child(root, m + "/Panel");
+		foreach (string menu in new[] { "PauseMenu", "MapMenu", "ZombiPauseMenu" }) Child(root, menu + "/Panel");
 		b.markersParent = Child(root, "Markers").transform;
 		b.timerClock = Child(root, "Clock").transform; b.timerGlow = Child(root, "Glow").transform;
 		b.timerClockMinutesText = Add<SpriteText>(root, "Clock/Min"); b.timerClockSecondsText = Add<SpriteText>(root, "Clock/Sec");
@@ -59,7 +59,7 @@ public class InGameButtonsTests : GameTest
 		return btn.transform;
 	}
 
-	void Set(string field, object v) { typeof(InGameButtonsNew).GetField(field).SetValue(b, v); }
+	void Set(string field, object value) { typeof(InGameButtonsNew).GetField(field).SetValue(b, value); }
 	bool Shown(string path) { return root.transform.Find(path).gameObject.activeSelf; }
 	static string Text(Transform t) { return t.GetComponent<SpriteText>().Text; }
 
@@ -104,24 +104,24 @@ public class InGameButtonsTests : GameTest
 		PlayerInventory.AddAmount(ItemBase.ItemName.Grenade, 3);
 		PlayerInventory.AddAmount(ItemBase.ItemName.Bazooka_Temp, 2);
 		Engine.Step();
-		UIActionBtn g = b.grenadeButton.GetComponent<UIActionBtn>(), a = b.airstrikeButton.GetComponent<UIActionBtn>();
-		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, g.controlState);
+		UIActionBtn grenade = b.grenadeButton.GetComponent<UIActionBtn>(), airstrike = b.airstrikeButton.GetComponent<UIActionBtn>();
+		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, grenade.controlState);
 		Assert.Equal("3", Text(b.grenadeAmmoAmount));
 		Assert.True(b.grenadeAmmoSquare.renderer.enabled);
 		Assert.Equal("2", Text(b.bazookaAmmoAmountTemp));
-		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, a.controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, airstrike.controlState);
 		Assert.Equal("", Text(b.airstrikeAmmoAmount));
 
 		PauseGame.Pause();
 		PlayerInventory.AddAmount(ItemBase.ItemName.AirStrike_Temp, 1);
 		PlayerInventory.AddAmount(ItemBase.ItemName.Grenade, -3);
 		Engine.Step();
-		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, a.controlState);
-		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, g.controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, airstrike.controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, grenade.controlState);
 		PauseGame.Unpause();
 		Engine.Step();
-		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, a.controlState);
-		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, g.controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, airstrike.controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, grenade.controlState);
 		Assert.Equal("", Text(b.grenadeAmmoAmount));
 		Assert.False(b.grenadeAmmoSquare.renderer.enabled);
 	}

@@ -33,8 +33,8 @@ public class LevelPropsTests : GameTest
 		SoldierVehicleKillZone zone = Vehicle(true);
 		CharacterBase soldier = Victim<CharacterBase>("Enemy");
 		Engine.Step();
-		Vector3 f = sign.transform.forward;
-		Assert.True(Mathf.Abs(f.x - 1) < 1e-4f && Mathf.Abs(f.y) < 1e-4f, f.ToString());
+		Vector3 forward = sign.transform.forward;
+		Assert.True(Mathf.Abs(forward.x - 1) < 1e-4f && Mathf.Abs(forward.y) < 1e-4f, forward.ToString());
 		Assert.True(hd != null && hd.transform.Find("Birds").audio.clip != null);
 		zone.SendMessage("OnTriggerEnter", soldier.collider);
 		Assert.True(soldier.isDead);

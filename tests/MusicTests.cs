@@ -42,13 +42,13 @@ public class MusicTests : GameTest, IDisposable
 	{
 		AudioSource a = Music("MenuMusic", 60);
 		a.loop = true;
-		MenuMusicAgent m = a.gameObject.AddComponent<MenuMusicAgent>();
+		MenuMusicAgent agent = a.gameObject.AddComponent<MenuMusicAgent>();
 		Engine.Run(4.2f);
 		Application.LoadLevel(GameSettings.mainMenuSceneName);
 		Engine.RunFrames(2);
 		Assert.Equal(0.4f, a.volume, 3);
 		GameSettings.audioMusicVolume = 1f;
-		m.UpdateMusicVolume();
+		agent.UpdateMusicVolume();
 		Assert.Equal(0.8f, a.volume, 3);
 		Application.LoadLevel("Credits");
 		Engine.Run(4.2f);

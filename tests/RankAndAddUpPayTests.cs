@@ -6,24 +6,24 @@ public class RankAndAddUpPayTests : GameTest
 {
 	static RechargeList Board()
 	{
-		GameObject p = Resources.NewPrefab("RankList/RechargeList");
-		RechargeList board = p.AddComponent<RechargeList>();
-		board.dayrankebtn = Add<UIActionBtn>(p, "DayRankBtn").transform;
-		board.allranlbtn = Add<UIActionBtn>(p, "AllRankBtn").transform;
-		board.EndActivebtn = Child(p, "EndActiveBtn").transform;
+		GameObject prefab = Resources.NewPrefab("RankList/RechargeList");
+		RechargeList board = prefab.AddComponent<RechargeList>();
+		board.dayrankebtn = Add<UIActionBtn>(prefab, "DayRankBtn").transform;
+		board.allranlbtn = Add<UIActionBtn>(prefab, "AllRankBtn").transform;
+		board.EndActivebtn = Child(prefab, "EndActiveBtn").transform;
 		board.PlayerInfo = new Transform[3];
-		for (int i = 0; i < 3; i++) board.PlayerInfo[i] = Add<SpriteText>(p, "PlayerInfo/Info" + i).transform;
+		for (int i = 0; i < 3; i++) board.PlayerInfo[i] = Add<SpriteText>(prefab, "PlayerInfo/Info" + i).transform;
 		for (int i = 1; i <= 10; i++)
 		{
 			foreach (rankinfo kind in new[] { rankinfo.id, rankinfo.money })
 			{
-				ranktext label = Add<ranktext>(p, "Ranks/" + kind + i);
+				ranktext label = Add<ranktext>(prefab, "Ranks/" + kind + i);
 				label.order = i;
 				label.RankEnmu = kind;
 				label.gameObject.AddComponent<SpriteText>();
 			}
 		}
-		return ((GameObject)Object.Instantiate(p)).GetComponent<RechargeList>();
+		return ((GameObject)Object.Instantiate(prefab)).GetComponent<RechargeList>();
 	}
 
 	static string Text(Component root, string path) { return root.transform.Find(path).GetComponent<SpriteText>().Text; }
@@ -32,9 +32,9 @@ public class RankAndAddUpPayTests : GameTest
 
 	static void Push(string method, string data) { GameObject.Find("AndroidToU3DMsg").SendMessage(method, data); }
 
-	static string[] Row(RechargeList b, int n) { return new[] { Text(b, "Ranks/id" + n), Text(b, "Ranks/money" + n) }; }
+	static string[] Row(RechargeList board, int rank) { return new[] { Text(board, "Ranks/id" + rank), Text(board, "Ranks/money" + rank) }; }
 
-	static string[] PlayerRow(RechargeList b) { return new[] { Text(b, "PlayerInfo/Info0"), Text(b, "PlayerInfo/Info1"), Text(b, "PlayerInfo/Info2") }; }
+	static string[] PlayerRow(RechargeList board) { return new[] { Text(board, "PlayerInfo/Info0"), Text(board, "PlayerInfo/Info1"), Text(board, "PlayerInfo/Info2") }; }
 
 	[Fact]
 	public void AfterTheEndTheBoardAsksForAllTimeRanksAndShowsTheServersAnswers()
@@ -81,14 +81,14 @@ public class RankAndAddUpPayTests : GameTest
 
 	static AddUpPayItem Tier(int value)
 	{
-		GameObject p = Resources.NewPrefab("AddUpPay/AddUpPayPanel");
-		foreach (string n in new[] { "Btn_HaveReceiveIcon", "Btn_PayIcon", "Btn_ReceiveIcon", "IconsProps/CpLogoButton",
+		GameObject prefab = Resources.NewPrefab("AddUpPay/AddUpPayPanel");
+		foreach (string path in new[] { "Btn_HaveReceiveIcon", "Btn_PayIcon", "Btn_ReceiveIcon", "IconsProps/CpLogoButton",
 			"IconsProps/MedalsButton", "IconsProps/GrenadeButton", "IconsProps/BazookaButton", "IconsProps/AirStrikeButton" })
-			Child(p, "Item/" + n);
-		Add<SpriteText>(p, "Item/RealPrice");
-		Add<SpriteText>(p, "Item/currentRealPrice");
-		Add<AddUpPayItem>(p, "Item/Btn_Get").addUpPayValue = value;
-		return ((GameObject)Object.Instantiate(p)).GetComponentInChildren<AddUpPayItem>();
+			Child(prefab, "Item/" + path);
+		Add<SpriteText>(prefab, "Item/RealPrice");
+		Add<SpriteText>(prefab, "Item/currentRealPrice");
+		Add<AddUpPayItem>(prefab, "Item/Btn_Get").addUpPayValue = value;
+		return ((GameObject)Object.Instantiate(prefab)).GetComponentInChildren<AddUpPayItem>();
 	}
 
 	static Transform Part(AddUpPayItem item, string name) { return item.transform.parent.Find(name); }

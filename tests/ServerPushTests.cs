@@ -74,9 +74,9 @@ public class ServerPushTests : GameTest, IDisposable
 	[Fact]
 	public void SettingsFromTheServerTakeOnlyValuesInRange()
 	{
-		foreach (string n in new[] { "0", "20", "abc", "19", "25" }) mmsdk.SendMessage("setAutoBuyItemNum", n);
+		foreach (string value in new[] { "0", "20", "abc", "19", "25" }) mmsdk.SendMessage("setAutoBuyItemNum", value);
 		Assert.Equal(19, MenuProperties.AutoBuyItemNum);
-		foreach (string n in new[] { "1", "101", "0", "-5", "x" }) mmsdk.SendMessage("setRelivePrice", n);
+		foreach (string value in new[] { "1", "101", "0", "-5", "x" }) mmsdk.SendMessage("setRelivePrice", value);
 		Assert.Equal(1, GameSettings.resurrectionPriceInMedals);
 		mmsdk.SendMessage("setRelivePrice", "100");
 		Assert.Equal(100, GameSettings.resurrectionPriceInMedals);
@@ -177,7 +177,7 @@ public class ServerPushTests : GameTest, IDisposable
 		string[] rankings = { "onGetTopTenDay", "onGetTopTenAll", "onGetSelfRankDay", "onGetSelfRankAll", "onGetSelf15Rank",
 			"onGetDaily5Rank", "onGetTotal5Rank", "onGetSelfDailyRank", "onGetSelfTotalRank", "onGetSelfAyerRank",
 			"onGetAllZombieScoreRank", "onGetZombieSubmitPoint", "onGetZombieUpdateName" };
-		foreach (string r in rankings) Push(r, "d");
+		foreach (string method in rankings) Push(method, "d");
 		Push("ReceiveServerData", "41:1|3");
 		Assert.Equal(new[] { "8:d", "9:d", "10:d", "11:d", "12:d", "21:d", "22:d", "23:d", "24:d", "25:d", "26:d", "27:d", "28:d", "41:1|3" }, heard);
 	}

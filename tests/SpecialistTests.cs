@@ -131,9 +131,9 @@ public class SpecialistTests : GameTest
 
 		GameObject msg = GameObject.Find("AndroidToU3DMsg");
 		msg.SendMessage("SetSpecialCharge", "1#1#2#3#4|2#5#6#7#8|3#9#10#11#12|4#13#14#15#16|5#17#18#19#20|6#21#22#23#24|7#25#26#27#28");
-		int n = 1;
-		for (T t = T.grenadier; t <= T.gatlingGunner; t++, n += 4)
-			Assert.Equal(new[] { n, n + 1, n + 2, n + 3 }, new[] { Sp(t).oneDayPrice, Sp(t).sevenDayPrice, Sp(t).thirtyDayPrice, Sp(t).foreverDayPrice });
+		int price = 1;
+		for (T t = T.grenadier; t <= T.gatlingGunner; t++, price += 4)
+			Assert.Equal(new[] { price, price + 1, price + 2, price + 3 }, new[] { Sp(t).oneDayPrice, Sp(t).sevenDayPrice, Sp(t).thirtyDayPrice, Sp(t).foreverDayPrice });
 		Assert.Equal(26, LocalDataManager.readData<SpecialData>().spDic[T.gatlingGunner].sevenDayPrice);
 		msg.SendMessage("SetSpecialCharge", (string)null);
 		Assert.Equal(new[] { 10, 15, 50, 60 }, new[] { Sp(T.medic).oneDayPrice, Sp(T.medic).sevenDayPrice, Sp(T.medic).thirtyDayPrice, Sp(T.medic).foreverDayPrice });

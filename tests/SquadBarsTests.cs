@@ -53,10 +53,10 @@ public class SquadBarsTests : GameTest
 		Assert.Equal(40f / 138f, Bar("Toughness/Potential").size, 5);
 		Assert.Equal(22f / 123f, Bar("FirePower/Current").size, 5);
 		Assert.Equal(37f / 123f, Bar("FirePower/Potential").size, 5);
-		Transform t = Bar("FirePower/Potential").transform;
-		Assert.Equal(37f / 123f * 6.1f, t.localScale.x, 4);
-		Assert.Equal(5 * 37f / 123f * 6.1f - 4, t.localPosition.x, 4);
-		Assert.Equal(Color.green, t.renderer.material.GetColor("_Color"));
+		Transform potential = Bar("FirePower/Potential").transform;
+		Assert.Equal(37f / 123f * 6.1f, potential.localScale.x, 4);
+		Assert.Equal(5 * 37f / 123f * 6.1f - 4, potential.localPosition.x, 4);
+		Assert.Equal(Color.green, potential.renderer.material.GetColor("_Color"));
 
 		PlayerPurchasedStuff.AddItem(T.medic);
 		logic.SelectItem(T.grenadier, true);

@@ -10,15 +10,15 @@ public class StoreScreenTests : GameTest
 	{
 		GameObject root = new GameObject("RealMoneyMenuNew(Clone)");
 		RealMoneyMenuNew menu = root.AddComponent<RealMoneyMenuNew>();
-		foreach (FieldInfo f in typeof(RealMoneyMenuNew).GetFields())
+		foreach (FieldInfo field in typeof(RealMoneyMenuNew).GetFields())
 		{
-			if (f.FieldType != typeof(Transform)) continue;
-			GameObject go = Child(root, "Button_" + f.Name + "/" + f.Name);
+			if (field.FieldType != typeof(Transform)) continue;
+			GameObject go = Child(root, "Button_" + field.Name + "/" + field.Name);
 			go.AddComponent<SpriteText>();
 			go.AddComponent<Renderer>();
 			Add<Renderer>(go, "Icon");
 			go.transform.parent.gameObject.AddComponent<UIActionBtn>();
-			f.SetValue(menu, go.transform);
+			field.SetValue(menu, go.transform);
 		}
 		return menu;
 	}
