@@ -330,9 +330,9 @@ public class SquadLogic : MonoBehaviour
 
 	private void ShowSpecialistSelection()
 	{
-		Transform transform = UnityEngine.Object.Instantiate(this.specialistSelectionPrefab) as Transform;
-		transform.GetComponent<SpecialistsSelectionUpdater>().squadLogic = this;
-		this.SpecialistSelection = transform.gameObject;
+		Transform selection = UnityEngine.Object.Instantiate(this.specialistSelectionPrefab) as Transform;
+		selection.GetComponent<SpecialistsSelectionUpdater>().squadLogic = this;
+		this.SpecialistSelection = selection.gameObject;
 		this.SpecialistSelection.transform.position = this.hide2DPosition;
 		iTween.MoveTo(this.SpecialistSelection, iTween.Hash(new object[]
 		{
@@ -345,12 +345,12 @@ public class SquadLogic : MonoBehaviour
 			"oncompletetarget",
 			base.transform.gameObject
 		}));
-		string text = string.Empty + (MenuProperties.nextLevel * 10 + LevelStatics.GetLevelStars());
-		Statistics.sendSuc(Statistics.Event_MainID_BtnClick, "SpecialistButton", text);
+		string mission = string.Empty + (MenuProperties.nextLevel * 10 + LevelStatics.GetLevelStars());
+		Statistics.sendSuc(Statistics.Event_MainID_BtnClick, "SpecialistButton", mission);
 		if (MM.useTalkingdata())
 		{
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add(TextManager.GetText("STATISTICS_MISSION"), text);
+			dictionary.Add(TextManager.GetText("STATISTICS_MISSION"), mission);
 			TalkingDataGA.OnEvent("ClickSpecialistButton", dictionary);
 		}
 	}
@@ -362,9 +362,9 @@ public class SquadLogic : MonoBehaviour
 
 	private void ShowUpgradeSelection()
 	{
-		Transform transform = UnityEngine.Object.Instantiate(this.upgradeSelectionPrefab) as Transform;
-		transform.GetComponent<UpgradesSelectionUpdater>().squadLogic = this;
-		this.UpgradeSelection = transform.gameObject;
+		Transform selection = UnityEngine.Object.Instantiate(this.upgradeSelectionPrefab) as Transform;
+		selection.GetComponent<UpgradesSelectionUpdater>().squadLogic = this;
+		this.UpgradeSelection = selection.gameObject;
 		this.UpgradeSelection.transform.position = this.hide2DPosition;
 		iTween.MoveTo(this.UpgradeSelection, iTween.Hash(new object[]
 		{
@@ -378,29 +378,29 @@ public class SquadLogic : MonoBehaviour
 			base.transform.gameObject
 		}));
 		this.UpgradeSelection.GetComponent<UpgradesSelectionUpdater>().AnimateIn(this.showDuration - 0.8f);
-		string text = string.Empty + (MenuProperties.nextLevel * 10 + LevelStatics.GetLevelStars());
-		Statistics.sendSuc(Statistics.Event_MainID_BtnClick, "UpgradeButton", text);
+		string mission = string.Empty + (MenuProperties.nextLevel * 10 + LevelStatics.GetLevelStars());
+		Statistics.sendSuc(Statistics.Event_MainID_BtnClick, "UpgradeButton", mission);
 		if (MM.useTalkingdata())
 		{
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add(TextManager.GetText("STATISTICS_MISSION"), text);
+			dictionary.Add(TextManager.GetText("STATISTICS_MISSION"), mission);
 			TalkingDataGA.OnEvent("ClickUpgradeButton", dictionary);
 		}
 	}
 
 	private void ShowUniformSelection()
 	{
-		Transform transform = UnityEngine.Object.Instantiate(this.uniformSelectionPrefab) as Transform;
-		transform.GetComponent<UniformsRootScript>().squadLogic = this;
-		this.UniformSelection = transform.gameObject;
+		Transform selection = UnityEngine.Object.Instantiate(this.uniformSelectionPrefab) as Transform;
+		selection.GetComponent<UniformsRootScript>().squadLogic = this;
+		this.UniformSelection = selection.gameObject;
 		this.UniformSelection.transform.position = this.hide2DPosition;
 		iTween.MoveTo(this.UniformSelection, new Vector3(0f, -21.4f, 0f), this.showDuration);
-		string text = string.Empty + (MenuProperties.nextLevel * 10 + LevelStatics.GetLevelStars());
-		Statistics.sendSuc(Statistics.Event_MainID_BtnClick, "UniformButton", text);
+		string mission = string.Empty + (MenuProperties.nextLevel * 10 + LevelStatics.GetLevelStars());
+		Statistics.sendSuc(Statistics.Event_MainID_BtnClick, "UniformButton", mission);
 		if (MM.useTalkingdata())
 		{
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add(TextManager.GetText("STATISTICS_MISSION"), text);
+			dictionary.Add(TextManager.GetText("STATISTICS_MISSION"), mission);
 			TalkingDataGA.OnEvent("ClickUniformButton", dictionary);
 		}
 	}

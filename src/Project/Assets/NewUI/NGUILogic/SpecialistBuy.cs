@@ -408,108 +408,108 @@ public class SpecialistBuy : MonoBehaviour
         Debug.Log("str===" + str);
 
         //存储数据到本地
-        string[] array = str.Split('|');
-        if (array.Length == 0)
+        string[] specialistEntries = str.Split('|');
+        if (specialistEntries.Length == 0)
         {
             return;
         }
         //手榴弹
-        string[] array1 = array[0].Split('#');
-        if (array1.Length == 0)
+        string[] grenadierPrices = specialistEntries[0].Split('#');
+        if (grenadierPrices.Length == 0)
         {
             return;
         }
         // 解析数据
         //手榴弹
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].oneDayPrice = int.Parse(array1[1]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].sevenDayPrice = int.Parse(array1[2]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].thirtyDayPrice = int.Parse(array1[3]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].foreverDayPrice = int.Parse(array1[4]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].oneDayPrice = int.Parse(grenadierPrices[1]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].sevenDayPrice = int.Parse(grenadierPrices[2]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].thirtyDayPrice = int.Parse(grenadierPrices[3]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.grenadier].foreverDayPrice = int.Parse(grenadierPrices[4]);
 
 
 
         //飞行员
-        string[] array2 = array[1].Split('#');
-        if (array2.Length == 0)
+        string[] airbornePrices = specialistEntries[1].Split('#');
+        if (airbornePrices.Length == 0)
         {
             return;
         }
 
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].oneDayPrice = int.Parse(array2[1]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].sevenDayPrice = int.Parse(array2[2]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].thirtyDayPrice = int.Parse(array2[3]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].foreverDayPrice = int.Parse(array2[4]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].oneDayPrice = int.Parse(airbornePrices[1]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].sevenDayPrice = int.Parse(airbornePrices[2]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].thirtyDayPrice = int.Parse(airbornePrices[3]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.airborne].foreverDayPrice = int.Parse(airbornePrices[4]);
 
 
 
 
         //医护
-        string[] array3 = array[2].Split('#');
-        if (array3.Length == 0)
+        string[] medicPrices = specialistEntries[2].Split('#');
+        if (medicPrices.Length == 0)
         {
             return;
         }
 
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].oneDayPrice = int.Parse(array3[1]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].sevenDayPrice = int.Parse(array3[2]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].thirtyDayPrice = int.Parse(array3[3]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].foreverDayPrice = int.Parse(array3[4]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].oneDayPrice = int.Parse(medicPrices[1]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].sevenDayPrice = int.Parse(medicPrices[2]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].thirtyDayPrice = int.Parse(medicPrices[3]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.medic].foreverDayPrice = int.Parse(medicPrices[4]);
 
 
 
 
         //机枪
-        string[] array4 = array[3].Split('#');
-        if (array4.Length == 0)
+        string[] machineGunnerPrices = specialistEntries[3].Split('#');
+        if (machineGunnerPrices.Length == 0)
         {
             return;
         }
 
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].oneDayPrice = int.Parse(array4[1]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].sevenDayPrice = int.Parse(array4[2]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].thirtyDayPrice = int.Parse(array4[3]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].foreverDayPrice = int.Parse(array4[4]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].oneDayPrice = int.Parse(machineGunnerPrices[1]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].sevenDayPrice = int.Parse(machineGunnerPrices[2]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].thirtyDayPrice = int.Parse(machineGunnerPrices[3]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.machineGunner].foreverDayPrice = int.Parse(machineGunnerPrices[4]);
 
 
 
         //喷火
-        string[] array5 = array[4].Split('#');
-        if (array5.Length == 0)
+        string[] flamerPrices = specialistEntries[4].Split('#');
+        if (flamerPrices.Length == 0)
         {
             return;
         }
 
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].oneDayPrice = int.Parse(array5[1]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].sevenDayPrice = int.Parse(array5[2]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].thirtyDayPrice = int.Parse(array5[3]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].foreverDayPrice = int.Parse(array5[4]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].oneDayPrice = int.Parse(flamerPrices[1]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].sevenDayPrice = int.Parse(flamerPrices[2]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].thirtyDayPrice = int.Parse(flamerPrices[3]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.flamer].foreverDayPrice = int.Parse(flamerPrices[4]);
 
 
 
         //三角
-        string[] array6 = array[5].Split('#');
-        if (array6.Length == 0)
+        string[] deltaForcePrices = specialistEntries[5].Split('#');
+        if (deltaForcePrices.Length == 0)
         {
             return;
         }
 
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].oneDayPrice = int.Parse(array6[1]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].sevenDayPrice = int.Parse(array6[2]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].thirtyDayPrice = int.Parse(array6[3]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].foreverDayPrice = int.Parse(array6[4]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].oneDayPrice = int.Parse(deltaForcePrices[1]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].sevenDayPrice = int.Parse(deltaForcePrices[2]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].thirtyDayPrice = int.Parse(deltaForcePrices[3]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.deltaForce].foreverDayPrice = int.Parse(deltaForcePrices[4]);
 
 
         //加特林
-        string[] array7 = array[6].Split('#');
-        if (array7.Length == 0)
+        string[] gatlingGunnerPrices = specialistEntries[6].Split('#');
+        if (gatlingGunnerPrices.Length == 0)
         {
             return;
         }
 
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].oneDayPrice = int.Parse(array7[1]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].sevenDayPrice = int.Parse(array7[2]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].thirtyDayPrice = int.Parse(array7[3]);
-        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].foreverDayPrice = int.Parse(array7[4]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].oneDayPrice = int.Parse(gatlingGunnerPrices[1]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].sevenDayPrice = int.Parse(gatlingGunnerPrices[2]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].thirtyDayPrice = int.Parse(gatlingGunnerPrices[3]);
+        SpecialData.GetInstance().spDic[PlayerPurchasedStuff.ItemType.gatlingGunner].foreverDayPrice = int.Parse(gatlingGunnerPrices[4]);
 
         // 写入本地数据
 
