@@ -89,8 +89,6 @@ public class MapSlider : MonoBehaviour
 
         if (Pointer.IsPointerDown() && (fingerPos != lastPos))
         {
-            Vector3 point = new Vector3(); 
-
             int layerMask = 1 << LayerMask.NameToLayer("Gui") | 1 << LayerMask.NameToLayer("MenuBackground");
 
             RaycastHit hit;
@@ -98,15 +96,13 @@ public class MapSlider : MonoBehaviour
             Physics.Raycast(ray, out hit, 1000, layerMask);
 
 
-            float PlaneLong = screenWidth;
-            float PlaneK = PlaneLong / Screen.width * 0.5f;
+            float PlaneK = screenWidth / Screen.width * 0.5f;
 
             if (wasDown)
             {
                 float diff = (fingerPos.x - lastPos.x) * PlaneK;
                 moveAmount +=  diff;
-                float totalMove = moveAmount;
-                if (Mathf.Abs(totalMove) > 2.0f)
+                if (Mathf.Abs(moveAmount) > 2.0f)
                     startedMove = true;
 
                 if (startedMove)
@@ -196,8 +192,6 @@ public class MapSlider : MonoBehaviour
         activeSlide = toSlide;
 
         float x = (269.091f-screenWidth)/2 - activeSlide * screenWidth + moveDis;
-
-        float y = 0.0f;
 
         float time = 0.5f;
         if( fast )

@@ -29,10 +29,10 @@ public class JalvovikSplashLogic: MonoBehaviour
                 Debug.Log("XXXXXXX U3D 判断出是正常版本");
             }
             Debug.Log("TalkingDataGA");
-            TDGAAccount account = TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
+            TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
         }
 
-        GameObject mm_go = GameObject.Find("MMSDK") as GameObject;
+        GameObject mm_go = GameObject.Find("MMSDK");
         if (!(mm_go))
         {
             mm_go = new GameObject("MMSDK");
