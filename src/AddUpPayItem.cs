@@ -80,7 +80,7 @@ public class AddUpPayItem : MonoBehaviour
 				message += "\n" + tempTagData.AirStrikeCount + " 空中支援";
 			}
 			//弹出获得物品的弹窗
-			PopupFactory.CreateCustomPopup("奖励", message, null, 0);
+			PopupFactory.CreateCustomPopup("奖励", message, null, PopupController.PopupImage.Nothing);
 			
 			if (MM.useTalkingdata())
 			{

@@ -286,7 +286,7 @@ public class AndroidToU3DUIMsgCtrl : MonoBehaviour
             string text = string.Format(TextManager.GetText("PurchaseSuccess"), TextManager.GetText("REAL_MONEY_GIFT"));
             text = text.Replace("奖牌", "") + "\n奖牌 X" + money + "\n手榴弹 X" + grenadeFree + "\n火箭筒 X" + bazookaFree + "\n空中支援 X" + airstrikeFree;
 
-            PopupFactory.CreateCustomPopup("奖励", text, null, 0);
+            PopupFactory.CreateCustomPopup("奖励", text, null, PopupController.PopupImage.Nothing);
             if (money > 0)
                 DogTags.AddDogTags(money);
             if (grenadeFree > 0)

@@ -217,7 +217,7 @@ public class Sevendaybuy : MonoBehaviour
                 break;
         }
 
-        PopupFactory.CreateCustomPopup(TextManager.GetText("GETAWARD_TITLE"), ptext, null, 0);
+        PopupFactory.CreateCustomPopup(TextManager.GetText("GETAWARD_TITLE"), ptext, null, PopupController.PopupImage.Nothing);
         if (SquadLogic.GetInstance() != null)
         {
             SquadLogic.GetInstance().UpdateItemAmount();
@@ -294,7 +294,7 @@ public class Sevendaybuy : MonoBehaviour
             }
           
         }
-        PopupFactory.CreateCustomPopup(TextManager.GetText("GETAWARD_TITLE"), ptext, null, 0);
+        PopupFactory.CreateCustomPopup(TextManager.GetText("GETAWARD_TITLE"), ptext, null, PopupController.PopupImage.Nothing);
         if (SquadLogic.GetInstance() != null)
         {
             SquadLogic.GetInstance().UpdateItemAmount();
@@ -369,7 +369,7 @@ public class Sevendaybuy : MonoBehaviour
                 }
             }
         }
-        PopupFactory.CreateCustomPopup(TextManager.GetText("GETAWARD_TITLE"), ptext, null, 0);
+        PopupFactory.CreateCustomPopup(TextManager.GetText("GETAWARD_TITLE"), ptext, null, PopupController.PopupImage.Nothing);
         if (SquadLogic.GetInstance() != null)
         {
             SquadLogic.GetInstance().UpdateItemAmount();
